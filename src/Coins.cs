@@ -1,0 +1,48 @@
+/*
+ * Keeps one lazily created coin balance, read from GameContext once; adding clamps to maxCoins and
+ * writes back.
+ */
+using UnityEngine;
+
+public class Coins 
+{
+	private static Coins instance;
+	private int currentCoins = zW.Cs.Singleton<GameContext>.Instance.coin;
+	private int maxCoins = 99999;
+	
+	public static Coins Instance
+	{
+		get
+		{
+			if (instance == null) {
+				instance = new Coins();
+			}
+			return instance;
+		}
+	}
+	
+	public void AddCoins(int count) {
+		currentCoins += count;
+		// Example: 99990 plus 20 clamps to 99999.
+		if (currentCoins > maxCoins) {
+			currentCoins = maxCoins;
+		}
+		SaveCoins();
+	} 
+	
+	public bool CostCoins(int count) {
+		int temp = currentCoins - count;
+		// Cost 80 against 50 gives -30: refused, balance unchanged.
+		if (temp < 0) {
+			return false;
+		}
+		else {
+			currentCoins = temp;
+			return true;
+		}
+	}
+	
+	public void SaveCoins() {
+		zW.Cs.Singleton<GameContext>.Instance.coin = currentCoins;
+	}
+}
