@@ -7,7 +7,7 @@ using UnityEngine;
 public class Coins 
 {
 	private static Coins instance;
-	private int currentCoins = zW.Cs.Singleton<GameContext>.Instance.coin;
+	private int currentCoins = zenveLix.Cs.Singleton<GameContext>.Instance.coin;
 	private int maxCoins = 99999;
 	
 	public static Coins Instance
@@ -43,6 +43,6 @@ public class Coins
 	}
 	
 	public void SaveCoins() {
-		zW.Cs.Singleton<GameContext>.Instance.coin = currentCoins;
+		zenveLix.Cs.Singleton<GameContext>.Instance.coin = currentCoins;
 	}
 }

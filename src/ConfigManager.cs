@@ -20,6 +20,7 @@ public class ConfigManager
     private Dictionary<int, GameConfig> gameconfigDict;
     private Dictionary<string, GameInfo> gameInfoNameDict;
     private List<GameInfo> gameInfoList;
+    private Dictionary<int, GameInfo> infodict;
     private Dictionary<string, string> currentLanguageDict;
     private class Mode : SqliteOrmModel
     {
@@ -61,7 +62,7 @@ public class ConfigManager
         this.dailyList = model.SelectAll<DaliyRewardConfig>();
         this.taskList = model.SelectAll<TaskConfig>();
         this.gameInfoList = model.SelectAll<GameInfo>();
-        Dictionary<int, GameInfo> infodict = new Dictionary<int, GameInfo>();
+        infodict = new Dictionary<int, GameInfo>();
         foreach (var item in gameInfoList)
         {
             infodict.Add(item.id, item);
@@ -233,7 +234,7 @@ public class ConfigManager
 
     public GameInfo GetGameInfo(int kind)
     {
-        foreach (var item in gameInfoList)
+        foreach (var item in infodict.Values)
         {
             if (item.id == kind)
                 return item;
@@ -244,11 +245,11 @@ public class ConfigManager
 
     public int GetKindFromName(string name)
     {
-        for (int i = 0; i < gameInfoList.Count; i++)
+        foreach (var item in infodict.Values)
         {
-            if (gameInfoList[i].name.Equals(name))
+            if (item.name.Equals(name))
             {
-                return gameInfoList[i].id;
+                return item.id;
             }
         }
         Debug.LogError("No such game name  in config : " + name);

@@ -89,8 +89,8 @@ public class MusicTrainGame : AbsDieGame
             }
         }
 
-        if (swipeGesture.Direction == FingerGestures.SwipeDirection.Left || swipeGesture.Direction == FingerGestures.SwipeDirection.UpLeft ||
-            swipeGesture.Direction == FingerGestures.SwipeDirection.DownLeft)
+        if (swipeGesture.Direction == FingerGestures.SwipeDirection.Left || swipeGesture.Direction == FingerGestures.SwipeDirection.UpperLeftDiagonal ||
+            swipeGesture.Direction == FingerGestures.SwipeDirection.LowerLeftDiagonal)
         {
             if (earPhone.activeSelf && !earPhoneRight.activeSelf)
             {
@@ -98,8 +98,8 @@ public class MusicTrainGame : AbsDieGame
                 handled = true;
             }
         }
-        else if (swipeGesture.Direction == FingerGestures.SwipeDirection.Right || swipeGesture.Direction == FingerGestures.SwipeDirection.DownRight ||
-                 swipeGesture.Direction == FingerGestures.SwipeDirection.UpRight)
+        else if (swipeGesture.Direction == FingerGestures.SwipeDirection.Right || swipeGesture.Direction == FingerGestures.SwipeDirection.LowerRightDiagonal ||
+                 swipeGesture.Direction == FingerGestures.SwipeDirection.UpperRightDiagonal)
         {
             if (earPhone.activeSelf && !earPhoneLeft.activeSelf)
             {

@@ -2,10 +2,6 @@ using System.Collections.Generic;
 using zenveLix.Unity;
 using UnityEngine;
 
-public interface CoinsCollectInterface
-{
-    void GotCoin(bool iscoin);
-}
 public class PickCoin : AbsDieGame, CoinsCollectInterface
 {
     public bool Debug;

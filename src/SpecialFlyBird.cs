@@ -63,6 +63,7 @@ public class SpecialFlyBird : AbsDieGame
 		}
 
 		count = 0;
+		gameTime = int.MaxValue;
 		for (int i = 0; i < poolCount; i++)
 		{
 			var type = Random.Range(0, 3);

@@ -7,7 +7,7 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using GameManager;
+using static GameManager;
 public class UIInterfacePanel : UIBasePanel
 {
     /// <summary>
@@ -62,7 +62,7 @@ public class UIInterfacePanel : UIBasePanel
         this.extra = extra;
 
         // Concatenating with an empty string turns the score into its text form.
-        bestSoresTxt.text = zW.Cs.Singleton<GameContext>.Instance.tophighscore + "";
+        bestSoresTxt.text = zenveLix.Cs.Singleton<GameContext>.Instance.tophighscore + "";
 
         item1.color = Color.gray;
         item2.color = Color.gray;
@@ -77,14 +77,17 @@ public class UIInterfacePanel : UIBasePanel
         }
         if (item2.color == Color.white)
         {
-            ConfigManager.Instance.RemoveItem(2);
+            ConfigManager.Instance.RemoveItem(1);
         }
         if (item3.color == Color.white)
         {
-            ConfigManager.Instance.RemoveItem(3);
+            ConfigManager.Instance.RemoveItem(2);
         }
+        Scores.Instance.useDoubleItem = item3.color == Color.white;
 
         _AchievementPanel.Instance.Init(type, extra);
+        if (item1.color == Color.white)
+            GameContext.Instance.lives += 1;
         UIManager.Instance.DestoryAllUI();
     }
 

@@ -56,7 +56,7 @@ public class UILoadingPanel : UIBasePanel
         (_ProgressA.GetComponent<Image>()).fillAmount = 1;
         while (!AreYouOK)
             yield return null;
-        SingletonScript<SoundManager>.Instance.PlayMusic("m_main2");
+        zenveLix.Unity.SingletonScript<SoundManager>.Instance.PlayMusic("m_main2");
         Destroy(gameObject);
     }
 

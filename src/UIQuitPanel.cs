@@ -56,6 +56,6 @@ public class UIQuitPanel : UIBasePanel
 		}
 
 		gameObject.SetActive(false);
-		SingletonScript<SoundManager>.Instance.PlayMusic("m_main2");
+		zenveLix.Unity.SingletonScript<SoundManager>.Instance.PlayMusic("m_main2");
     }
 }

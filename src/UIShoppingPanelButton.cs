@@ -166,7 +166,7 @@ public class UIShoppingPanelButton : UIBasePanel
 					for (int j = 0; j < _Tab.childCount; j++) {
 						_Tab.GetChild (j).Find ("_J_Button_Tab").gameObject.SetActive (false);
 					}
-					GameObject Tab1 = UIManager.Instance.FindGetChild (_Tab.gameObject, "_J_Button_Tab1");
+					GameObject Tab1 = UIManager.Instance.FindGetChild (_Tab.gameObject, "_J_Button_Tab1").gameObject;
 					Tab1.transform.Find ("_J_Button_Tab").gameObject.SetActive (true);
 
 					UpdateBagUI (1);

@@ -49,6 +49,8 @@ public class UI_GamePanelButton : UIBasePanel
 
         _House = UIManager.Instance.FindGetChild(gameObject, "_House").GetComponent<Button>();
 		_House2 = UIManager.Instance.FindGetChild(gameObject, "House2").GetComponent<Button>();
+		_House.onClick.AddListener(() => ShowSpecialGame(0));
+		_House2.onClick.AddListener(() => ShowSpecialGame(1));
 
         _T_Gold_Money = UIManager.Instance.FindGetChild(gameObject, "_T_Gold_Money").GetComponent<Text>();
         _T_Gold_HP = UIManager.Instance.FindGetChild(gameObject, "_T_Gold_HP").GetComponent<Text>();

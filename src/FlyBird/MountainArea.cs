@@ -1,0 +1,8 @@
+namespace FlyBird
+{
+    public struct MountainArea
+    {
+        public float Min;
+        public float Max;
+    }
+}

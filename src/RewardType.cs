@@ -1,0 +1,7 @@
+public enum RewardType
+{
+    Coins,
+    Engergy,
+    Scores,
+    Times
+}

@@ -1,0 +1,6 @@
+namespace zenveLix.Datas.Sqlites.Orm
+{
+    public class GenerateInfo
+    {
+    }
+}
