@@ -13,6 +13,8 @@ public static class Program
     public static int Main()
     {
         Host.Reset(Path.Combine(Path.GetTempPath(), "die-host-" + Environment.ProcessId));
+        // The ad config that the setting points at: a file beside the program, read as Unity's WWW reads file URLs.
+        Environment.SetEnvironmentVariable("DIE_SERVER_URL", "file://" + Path.Combine(AppContext.BaseDirectory, "adconfig.json") + "?app=die");
         var scare = Host.Prefab("_Scare");
         scare.AddComponent<Animator>();
         scare.AddComponent<ScareGame>();

@@ -1,5 +1,5 @@
 // The objects the game's scene and prefabs would hold, built by hand: Unity's part of the start.
-// The canvas with UIManager and one child per panel (the round's panels with their own components,
+// The main camera, the canvas with UIManager and one child per panel (the round's panels with their own components,
 // a plain panel elsewhere) carrying the captions Changementdelangue looks up, the _SDK and
 // _LoadGameScene prefabs, and the ad status label.
 using System.Collections.Generic;
@@ -32,6 +32,9 @@ public static class SceneBuilder
     /// <summary>Builds the scene; returns the UIManager object, whose Start boots the menu.</summary>
     public static GameObject Build()
     {
+        var camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
         new GameObject("HwAdStatus").AddComponent<Text>();
         var canvas = new GameObject("Canvas");
         canvas.AddComponent<GraphicRaycaster>();

@@ -28,7 +28,7 @@ INSERT INTO GameInfo VALUES (24, 'FlyBird', 60, 0, 0, 'm_game', 'desc_FlyBird');
 INSERT INTO GameInfo VALUES (25, 'PassCactus', 60, 0, 0, 'm_game', 'desc_PassCactus');
 INSERT INTO GameInfo VALUES (26, 'Trampoline', 60, 0, 0, 'm_game', 'desc_Trampoline');
 INSERT INTO GameInfo VALUES (27, 'WaterFly', 60, 200, 0, 'm_game', 'desc_WaterFly');
-INSERT INTO GameInfo VALUES (-1, 'LevelUp', 0, 0, 0, 'm_game', 'desc_LevelUp');
+INSERT INTO GameInfo VALUES (-1, 'LevelUpGame', 0, 0, 0, 'm_game', 'desc_LevelUp');
 INSERT INTO GameInfo VALUES (1000, 'SpecialFlyBird', 60, 0, 0, 'm_game', 'desc_SpecialFlyBird');
 INSERT INTO GameInfo VALUES (1001, 'SpeicalAvoidManholeCover', 60, 0, 0, 'm_game', 'desc_SpeicalAvoidManholeCover');
 

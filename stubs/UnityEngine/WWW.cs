@@ -1,4 +1,5 @@
-// Stand-in for Unity's WWW (plain stand-in): a real HTTP GET through HttpClient. A coroutine waits
+// Stand-in for Unity's WWW (plain stand-in): a real HTTP GET through HttpClient (file:// URLs are read
+// from disk, as Unity's WWW does). A coroutine waits
 // on it with `yield return www`: as an IEnumerator it keeps moving until the request is done.
 using System;
 using System.Collections;
@@ -20,6 +21,11 @@ namespace UnityEngine
         {
             try
             {
+                if (url.StartsWith("file://"))
+                {
+                    m_Text = await System.IO.File.ReadAllTextAsync(new Uri(url).LocalPath);
+                    return;
+                }
                 using (HttpResponseMessage response = await Client.GetAsync(url))
                 {
                     m_Text = await response.Content.ReadAsStringAsync();

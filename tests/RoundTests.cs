@@ -1,0 +1,224 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using zenveLix.Excel;
+
+// The round: _AchievementPanel, GameManager, GamePool and GameRandomManager with the HUD, the sound
+// and the input hub, driven as the program drives them.
+public class RoundTests
+{
+    static GameObject ui;
+
+    /// <summary>The scene booted, with a game that a tap loses and waiting wins (Scare's rule) registered under the names given.</summary>
+    static void Boot(params string[] names)
+    {
+        ui = GameRound.Boot();
+        foreach (string name in names)
+            GameRound.Prefab<ScareGame>(name);
+    }
+
+    static AbsDieGame Current()
+    {
+        return ((AbsDieGame[])Object.FindObjectsOfType(typeof(AbsDieGame))).Single(g => g.gameObject.activeSelf);
+    }
+
+    static void Win()
+    {
+        AbsDieGame game = Current();
+        TestHost.Run(game.gameConfig.time + 0.2f);
+        Assert.Equal(AbsDieGame.WIN, GameRound.Status(game));
+        GameRound.End(game);
+    }
+
+    static void Lose()
+    {
+        AbsDieGame game = Current();
+        GesturesManager.Instance.OnFingerDown(new FingerEvent());
+        Assert.Equal(AbsDieGame.LOSE, GameRound.Status(game));
+        GameRound.End(game);
+    }
+
+    static void PlayOn()
+    {
+        HostUI.Click(TestHost.Child(ui, "_AchievementPanel/Play"));
+        TestHost.Frames(2);
+    }
+
+    [Fact]
+    public void NormalRoundOnIsland0ScoresWinsAndTakesALifeForALoss()
+    {
+        var names = Enumerable.Range(0, GameRandomManager.games.GetLength(1)).Select(i => (GameManager.GameName)GameRandomManager.games[0, i]);
+        Boot(names.Select(n => n.ToString()).Distinct().ToArray());
+        _AchievementPanel.Instance.Init(GameManager.GameEntry.Normal, 0);
+        Win();
+        int first = Scores.Instance.currentScore;
+        Assert.True(first > 0);
+        PlayOn();
+        Win();
+        PlayOn();
+        Lose();
+
+        Assert.True(Scores.Instance.currentScore > first);
+        Assert.Equal(Scores.Instance.currentScore, GameContext.Instance.tophighscore);
+        Assert.Equal(Scores.Instance.currentScore + "", TestHost.Child<Text>(ui, "_AchievementPanel/_T_Text_Score").text);
+        Assert.Equal(4, GameContext.Instance.lives);
+        Assert.Equal(2, GameContext.Instance.wincount);
+        Assert.Equal(1, GameContext.Instance.diecount);
+        Assert.True(TestHost.Child(ui, "_AchievementPanel/Play").activeSelf);
+    }
+
+    [Fact]
+    public void LosingTheLastLifeEndsTheRound()
+    {
+        Boot("Scare");
+        int kind = ConfigManager.Instance.GetKindFromName("Scare");
+        _AchievementPanel.Instance.Init(GameManager.GameEntry.Note, kind);
+        for (int i = 0; i < 5; i++)
+        {
+            Lose();
+            if (i < 4) PlayOn();
+        }
+        Assert.Equal(0, GameContext.Instance.lives);
+        Assert.False(TestHost.Child(ui, "_AchievementPanel/Play").activeSelf);
+    }
+
+    [Fact]
+    public void PracticeRoundLevelsUpAndTheBonusGamePaysItsCoins()
+    {
+        Boot("Scare", "LevelUpGame");
+        int kind = ConfigManager.Instance.GetKindFromName("Scare");
+        UIManager.Instance.PushObject(UI_Type._InterfacePanel);
+        UIInterfacePanel.Instance.Init(GameManager.GameEntry.Note, kind);
+        HostUI.Click(TestHost.Child(ui, "_InterfacePanel/_B_Button_Play"));
+        for (int level = 0; level < 5; level++)
+        {
+            Assert.Equal(System.Math.Min(level, 3), Current().gameConfig.level);
+            Win();
+            Assert.Equal(System.Math.Min(level, 3), PlayerPrefs.GetInt("MaxLevel_Scare"));
+            PlayOn();
+        }
+        AbsDieGame bonus = Current();
+        Assert.Equal(-1, bonus.gameConfig.id);
+        Scores.Instance.GetLevelUpCoin();
+        Scores.Instance.GetLevelUpCoin();
+        int coins = GameContext.Instance.coin;
+        TestHost.Run(bonus.gameConfig.time + 0.2f);
+        GameRound.End(bonus);
+
+        Assert.Equal("2", TestHost.Child<Text>(GameUI.Instance.gameObject, "LevelUp/Coin").text);
+        HostUI.Click(GameUI.Instance.getBtn.gameObject);
+        Assert.Equal(coins + 2, GameContext.Instance.coin);
+        Assert.False(GameUI.Instance.levelUp.activeSelf);
+        Assert.Equal(kind, Current().gameConfig.kind);
+    }
+
+    [Fact]
+    public void PauseStopsTheTimerAndResumeGoesOn()
+    {
+        Boot("Scare");
+        AbsDieGame game = GameRound.Start<ScareGame>("Scare");
+        GameManager.Instance.Pause();
+        Assert.Equal(0, Time.timeScale);
+        TestHost.Run(game.gameConfig.time + 1);
+        Assert.Equal(AbsDieGame.GameStatus.Pause, game.status);
+
+        GameManager.Instance.Resume();
+        Assert.Equal(1, Time.timeScale);
+        TestHost.Run(game.gameConfig.time + 0.2f);
+        Assert.Equal(AbsDieGame.WIN, GameRound.Status(game));
+    }
+
+    [Fact]
+    public void ATaskThatReachesItsTargetIsUnlockedSavedAndShown()
+    {
+        Boot("Scare");
+        GameRound.Start<ScareGame>("Scare");
+        Win();
+
+        var tasks = ConfigManager.Instance.GetTaskList();
+        TaskConfig reached = tasks.First(t => t.task == "wincount" && t.target_times == 1);
+        TaskConfig below = tasks.First(t => t.task == "wincount" && t.target_times > 1);
+        Assert.True(reached.unlocked);
+        Assert.False(below.unlocked);
+        Assert.True(GameOverPanel.Instance.gameObject.activeSelf);
+        Assert.Equal(ConfigManager.Instance.GetLanguageText(reached.title), GameOverPanel.Instance.title.text);
+
+        TestHost.Restart(Application.persistentDataPath);
+        Assert.True(ConfigManager.Instance.GetTaskList().First(t => t.id == reached.id).unlocked);
+    }
+
+    [Fact]
+    public void SpecialGameFromTheHouseRunsUntilThePausePanelQuitsIt()
+    {
+        TestHost.Fresh();
+        GameObject map = MapPanel();
+        var special = TestHost.Child(map.transform.parent.gameObject, "_SpecialGamePanel");
+        Object.DestroyImmediate(special.GetComponent<UIModel>());
+        var panel = special.AddComponent<SpecialGamePanel>();
+        panel.finger = TestHost.Child<Image>(special, "Finger");
+        panel.bg = TestHost.Child<Button>(special, "BG");
+        panel.btn1 = TestHost.Child<Button>(special, "Btn1");
+        panel.btn2 = TestHost.Child<Button>(special, "Btn2");
+        var prefab = GameRound.Prefab<SpecialFlyBird>("SpecialFlyBird").GetComponent<SpecialFlyBird>();
+        prefab.player = TestHost.Child<Rigidbody2D>(prefab.gameObject, "Player");
+        prefab.obstacleParent = TestHost.Child(prefab.gameObject, "Obstacles").transform;
+        prefab.obstacles = new[] { TestHost.Child(prefab.gameObject, "O1"), TestHost.Child(prefab.gameObject, "O2"), TestHost.Child(prefab.gameObject, "O3") };
+        TestHost.Run(1);
+
+        UIManager.Instance.PushObject(UI_Type._GamePanel);
+        HostUI.Click(TestHost.Child(map, "_House"));
+        Assert.Equal(UI_Type._SpecialGamePanel, UIManager.Instance.GetPeek());
+        HostUI.Click(panel.btn1.gameObject);
+        TestHost.Run(100);
+        AbsDieGame game = Current();
+        Assert.Equal(AbsDieGame.GameStatus.Runing, game.status);
+
+        Host.PressKey(KeyCode.Escape);
+        TestHost.Frames(1);
+        Assert.Equal(AbsDieGame.GameStatus.Pause, game.status);
+        HostUI.Click(TestHost.Child(map.transform.parent.gameObject, "_QuitPanel/_J_Button_Exit"));
+        Assert.Equal(AbsDieGame.GameStatus.Runing, game.status);
+        Host.PressKey(KeyCode.Escape);
+        TestHost.Frames(1);
+        HostUI.Click(TestHost.Child(map.transform.parent.gameObject, "_QuitPanel/_J_Button_Yes"));
+        TestHost.Frames(1);
+        Assert.True(game == null);
+        Assert.False(GameManager.Instance.IsPlaying());
+        Assert.Equal(UI_Type._GamePanel, UIManager.Instance.GetPeek());
+    }
+
+    /// <summary>The start's scene with the map panel (UI_GamePanelButton) as the scene holds it.</summary>
+    static GameObject MapPanel()
+    {
+        GameObject built = SceneBuilder.Build();
+        ui = built;
+        GameObject map = TestHost.Child(built, "_GamePanel");
+        Object.DestroyImmediate(map.GetComponent<UIModel>());
+        TestHost.Child<Animator>(map, "_Cloundd");
+        foreach (string b in new[] { "_House", "House2", "_O_button_PlayGame", "_O_button_Exit", "_O_button_trophy", "_O_button_store",
+            "_O_button_diary", "_O_button_Set", "_J_button_last", "_J_button_next", "_VideoBtn", "GameLock" })
+            TestHost.Child<Button>(map, b);
+        foreach (string t in new[] { "_T_Gold_Money", "_T_Gold_HP" })
+            TestHost.Child<Text>(map, t);
+        foreach (string i in new[] { "Tutorial_Finger_0", "Tutorial_Finger_1", "BG/GameHead2" })
+            TestHost.Child<Image>(map, i);
+        TestHost.Child<GameHeadLock>(map, "BG/GameHead2");
+        TestHost.Child(map, "GameHead1");
+        TestHost.Child(map, "GameHead3");
+        map.AddComponent<UI_GamePanelButton>();
+        return map;
+    }
+
+    [Fact]
+    public void NoMusicPlaysWhileTheSoundIsOff()
+    {
+        TestHost.Fresh();
+        GameContext.Instance.soundon = false;
+        SoundManager.Instance.PlayMusic("m_main2");
+        Assert.DoesNotContain((AudioSource[])Object.FindObjectsOfType(typeof(AudioSource)), s => s.isPlaying);
+        GameContext.Instance.soundon = true;
+        SoundManager.Instance.PlayMusic("m_main2");
+        Assert.Contains((AudioSource[])Object.FindObjectsOfType(typeof(AudioSource)), s => s.isPlaying);
+    }
+}
