@@ -36,6 +36,8 @@ public class HitFishGame : AbsDieGame {
 
     public void FishHited ()
     {
+        if (status != GameStatus.Runing)
+            return;
         SoundManager.Instance.PlayEffect("kickfish_kick");
         touchCount++;
         GameUI.Instance.UpdateLeftProgress((1- (touchCount*1f) / totalTouchCount));

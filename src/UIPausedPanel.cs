@@ -10,6 +10,7 @@ public class UIPausedPanel : UIBasePanel
     // Use this for initialization
     void Start()
     {
+        _J_Button_Exit = UIManager.Instance.FindGetChild(gameObject, "_J_Button_Exit").GetComponent<Button>();
         _J_Button_Exit.onClick.AddListener(_J_Button_Exit_OnClick);
     }
 

@@ -33,6 +33,6 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceModel => "Stand-in";
+        public static string deviceModel { get; internal set; } = "Stand-in";
     }
 }

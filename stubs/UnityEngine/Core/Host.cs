@@ -49,6 +49,7 @@ namespace UnityEngine
             Screen.width = 1080;
             Screen.height = 1920;
             Application.systemLanguage = SystemLanguage.English;
+            SystemInfo.deviceModel = "Stand-in";
             Time.timeScale = 1;
             Time.deltaTime = 0;
             time = 0;
@@ -166,6 +167,11 @@ namespace UnityEngine
         public static void SetSystemLanguage(SystemLanguage l)
         {
             Application.systemLanguage = l;
+        }
+
+        public static void SetDeviceModel(string model)
+        {
+            SystemInfo.deviceModel = model;
         }
 
         // What GetCurrentAnimatorStateInfo returns; the first state set is the one Rebind returns to.
