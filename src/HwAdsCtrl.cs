@@ -38,13 +38,13 @@ public static class HwAdsCtrl
     {
         if (bannerAdUnit == null)
             return;
-        Debug.Log("Hw show banner " + bannerAdUnit);
+        MoPubAndroid.ShowBanner(bannerAdUnit, true);
         if (callback != null) callback();
     }
 
     public static void HideBanner()
     {
-        Debug.Log("Hw hide banner " + bannerAdUnit);
+        MoPubAndroid.ShowBanner(bannerAdUnit, false);
     }
 
     public static void ShowInterstitial(Action<bool> callback)

@@ -42,7 +42,7 @@ public class HwTools  {
     public float GetSeconds(System.DateTime startTime, DateTime endTime) {
         var Inter = endTime.Ticks - startTime.Ticks;
         TimeSpan span = new TimeSpan(Inter);
-        return span.Seconds + span.Minutes * 60 + span.Hours * 60 * 60 + span.Days * 24 * 60 * 60;
+        return span.Seconds + span.Minutes * 60 + span.Hours * 60 * 60 + span.Days * 24L * 60 * 60;
     }
 
     /// <summary>

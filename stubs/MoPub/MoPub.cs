@@ -26,6 +26,11 @@ public class MoPubAndroid : MoPubBase
         MoPubManager.Post(() => MoPubManager.RaiseInterstitialLoaded(adUnitId));
     }
 
+    public static void ShowBanner(string adUnitId, bool shouldShow)
+    {
+        Debug.Log("MoPub: banner " + adUnitId + (shouldShow ? " shown" : " hidden"));
+    }
+
     public static void ShowInterstitialAd(string adUnitId)
     {
         MoPubManager.Post(() => MoPubManager.RaiseInterstitialDismissed(adUnitId));
