@@ -142,7 +142,7 @@ public class Energy
         return 60 * 60 * 24;
     }
 
-    public float GetCurrentTime()
+    public int GetCurrentTime()
     {
         // Seconds counted from the local clock's day of year, hour, minute and second, e.g. day 2
         // at 01:00:05 gives 2*86400 + 3600 + 5 = 176405.
