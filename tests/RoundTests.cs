@@ -69,11 +69,13 @@ public class RoundTests
     }
 
     [Fact]
-    public void LosingTheLastLifeEndsTheRound()
+    public void LosingTheLastLifeEndsTheRoundAndExitGoesBackToThePracticeList()
     {
         Boot("Scare");
-        int kind = ConfigManager.Instance.GetKindFromName("Scare");
-        _AchievementPanel.Instance.Init(GameManager.GameEntry.Note, kind);
+        UIManager.Instance.PushObject(UI_Type._GamePanel);
+        UIManager.Instance.PushObject(UI_Type._DieNotePanel);
+        UIManager.Instance.PushObject(UI_Type._InterfacePanel);
+        _AchievementPanel.Instance.Init(GameManager.GameEntry.Note, ConfigManager.Instance.GetKindFromName("Scare"));
         for (int i = 0; i < 5; i++)
         {
             Lose();
@@ -81,6 +83,11 @@ public class RoundTests
         }
         Assert.Equal(0, GameContext.Instance.lives);
         Assert.False(TestHost.Child(ui, "_AchievementPanel/Play").activeSelf);
+
+        HostUI.Click(TestHost.Child(ui, "_AchievementPanel/Exit"));
+        Assert.False(GameManager.Instance.IsPlaying());
+        Assert.Equal(UI_Type._DieNotePanel, UIManager.Instance.GetPeek());
+        Assert.False(TestHost.Child(ui, "_AchievementPanel").activeSelf);
     }
 
     [Fact]
