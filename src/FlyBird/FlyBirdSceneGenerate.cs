@@ -23,7 +23,7 @@ namespace FlyBird
 
         public void Init(int level, float gameTime)
         {
-            targetParm = mountParamList[level - 1];
+            targetParm = mountParamList[level];
             GenerateObj(up, upList, targetParm.upNum, targetParm.upOffset, true);
             GenerateObj(down, downList, targetParm.downNum, targetParm.downOffset, false);
         }

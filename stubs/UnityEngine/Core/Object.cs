@@ -197,6 +197,15 @@ namespace UnityEngine
                 foreach (DictionaryEntry e in dict) nd[e.Key] = CopyValue(e.Value, map);
                 return nd;
             }
+            // A [Serializable] class of the project's is copied by value, as Unity serializes it.
+            if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && value.GetType().Assembly != typeof(Object).Assembly
+                && value.GetType().Assembly != typeof(object).Assembly)
+            {
+                var copy = Activator.CreateInstance(value.GetType(), true);
+                foreach (var f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField))) f.SetValue(copy, CopyValue(f.GetValue(value), map));
+                return copy;
+            }
             return value;
         }
     }
