@@ -91,7 +91,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void PracticeRoundLevelsUpAndTheBonusGamePaysItsCoins()
+    public void PracticeRoundLevelsUpAndTheBonusGamePaysItsCoinsTwiceAfterAVideo()
     {
         Boot("Scare", "LevelUpGame");
         int kind = ConfigManager.Instance.GetKindFromName("Scare");
@@ -114,8 +114,9 @@ public class RoundTests
         GameRound.End(bonus);
 
         Assert.Equal("2", TestHost.Child<Text>(GameUI.Instance.gameObject, "LevelUp/Coin").text);
-        HostUI.Click(GameUI.Instance.getBtn.gameObject);
-        Assert.Equal(coins + 2, GameContext.Instance.coin);
+        HostUI.Click(GameUI.Instance.doubleBtn.gameObject);
+        TestHost.Frames(3);
+        Assert.Equal(coins + 4, GameContext.Instance.coin);
         Assert.False(GameUI.Instance.levelUp.activeSelf);
         Assert.Equal(kind, Current().gameConfig.kind);
     }
@@ -193,6 +194,32 @@ public class RoundTests
         Assert.True(game == null);
         Assert.False(GameManager.Instance.IsPlaying());
         Assert.Equal(UI_Type._GamePanel, UIManager.Instance.GetPeek());
+    }
+
+    [Fact]
+    public void TheUnlockPanelUnlocksIsland2OnceTheBestScoreReachesItsScore()
+    {
+        TestHost.Fresh();
+        GameObject map = MapPanel();
+        GameObject unlock = TestHost.Child(map.transform.parent.gameObject, "_UnlockPanel");
+        Object.DestroyImmediate(unlock.GetComponent<UIModel>());
+        var panel = unlock.AddComponent<_UnlockPanel>();
+        panel.scoreTxt = TestHost.Child<Text>(unlock, "Score");
+        panel.exitBtn = TestHost.Child<Button>(unlock, "Exit");
+        TestHost.Run(1);
+        UIManager.Instance.PushObject(UI_Type._GamePanel);
+
+        GameContext.Instance.tophighscore = GameContext.unlocklevelscores - 1;
+        HostUI.Click(TestHost.Child(map, "GameLock"));
+        Assert.Equal((GameContext.unlocklevelscores - 1) + "/" + GameContext.unlocklevelscores, panel.scoreTxt.text);
+        Assert.True(GameContext.Instance.island2locked);
+        HostUI.Click(panel.exitBtn.gameObject);
+
+        GameContext.Instance.tophighscore = GameContext.unlocklevelscores;
+        HostUI.Click(TestHost.Child(map, "GameLock"));
+        Assert.False(GameContext.Instance.island2locked);
+        Assert.False(TestHost.Child(map, "GameLock").activeSelf);
+        Assert.Equal(Color.white, TestHost.Child<Image>(map, "BG/GameHead2").color);
     }
 
     /// <summary>The start's scene with the map panel (UI_GamePanelButton) as the scene holds it.</summary>
