@@ -35,8 +35,7 @@ public class Games2bTests
     {
         UIManager.Instance.PushObject(UI_Type._GamePanel);
         UIManager.Instance.PushObject(UI_Type._SpecialGamePanel);
-        _AchievementPanel.Instance.Init(GameManager.GameEntry.Special, id);
-        UIManager.Instance.DestoryAllUI();
+        HostUI.Click(TestHost.Child(UIManager.Instance.gameObject, "_SpecialGamePanel/Btn" + (id - 999)));
         return Object.FindObjectOfType<T>();
     }
 
@@ -208,12 +207,8 @@ public class Games2bTests
     [Fact]
     public void SpecialFlyBirdFliesOnWithoutEnd()
     {
-        GameRound.Boot();
-        GameObject prefab = GameRound.Prefab<SpecialFlyBird>("SpecialFlyBird");
-        var bird = prefab.GetComponent<SpecialFlyBird>();
-        bird.player = TestHost.Child<Rigidbody2D>(prefab, "Player");
-        bird.obstacleParent = TestHost.Child(prefab, "Obstacles").transform;
-        bird.obstacles = new[] { Shape(prefab, "Pipe0"), Shape(prefab, "Pipe1"), Shape(prefab, "Pipe2") };
+        GameRound.Boot(("_SpecialGamePanel", GameRound.SpecialPanel));
+        GameRound.SpecialFlyBirdPrefab();
 
         var game = Special<SpecialFlyBird>(1000);
         GesturesManager.Instance.OnFingerDown(new FingerEvent());
@@ -226,7 +221,7 @@ public class Games2bTests
     [Fact]
     public void SpecialManholeGathersAndBanksCoinsTillThePausePanelQuits()
     {
-        GameRound.Boot();
+        GameRound.Boot(("_SpecialGamePanel", GameRound.SpecialPanel));
         GameObject prefab = GameRound.Prefab<SpeicalAvoidManholeCover>("SpeicalAvoidManholeCover");
         var manhole = prefab.GetComponent<SpeicalAvoidManholeCover>();
         manhole.roadGroup = TestHost.Child(prefab, "Roads");

@@ -18,13 +18,7 @@ public class MenusATests : IDisposable
     /// <summary>The start's scene with the named panel's plain stand-in replaced by build, then booted.</summary>
     static GameObject Boot(string panel, Action<GameObject> build)
     {
-        TestHost.Fresh();
-        GameObject ui = SceneBuilder.Build();
-        GameObject go = ui.transform.Find(panel).gameObject;
-        Object.DestroyImmediate(go.GetComponent<UIModel>());
-        build(go);
-        TestHost.Run(1);
-        return go;
+        return GameRound.Boot((panel, build)).transform.Find(panel).gameObject;
     }
 
     static GameObject Make(GameObject parent, string path) => TestHost.Child(parent, path);
@@ -107,30 +101,9 @@ public class MenusATests : IDisposable
 
     // Map
 
-    static void Map(GameObject go)
-    {
-        Buttons(go, "_House", "House2", "_O_button_PlayGame", "_O_button_Exit", "_O_button_trophy", "_O_button_store",
-            "_O_button_diary", "_O_button_Set", "_J_button_last", "_J_button_next", "_VideoBtn", "GameLock");
-        Make(go, "_Cloundd").AddComponent<Animator>();
-        TestHost.Child<Text>(go, "_T_Gold_Money");
-        TestHost.Child<Text>(go, "_T_Gold_HP");
-        TestHost.Child<Image>(go, "Tutorial_Finger_0");
-        TestHost.Child<Image>(go, "Tutorial_Finger_1");
-        foreach (string head in new[] { "BG/GameHead1", "BG/GameHead2", "BG/GameHead3" })
-            TestHost.Child<Animator>(go, head).gameObject.AddComponent<Image>();
-        Make(go, "BG/GameHead2").AddComponent<GameHeadLock>();
-        // Island 2's cables, which the map restarts when it turns to that island.
-        CableText cables = TestHost.Child<CableText>(go, "BG/GameHead2/Cables");
-        cables.parent = cables.transform;
-        for (int i = 1; i < 9; i++)
-            Make(cables.gameObject, "Cable_" + i);
-        cables.cable = Make(cables.gameObject, "Cable").transform;
-        go.AddComponent<UI_GamePanelButton>();
-    }
-
     static GameObject OpenMap()
     {
-        GameObject map = Boot("_GamePanel", Map);
+        GameObject map = Boot("_GamePanel", GameRound.Map);
         UIManager.Instance.PushObject(UI_Type._GamePanel);
         TestHost.Frames(1);
         return map;

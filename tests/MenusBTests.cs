@@ -15,12 +15,8 @@ public class MenusBTests
     /// <summary>The start's scene with one panel built as the scene holds it (its plain UIModel replaced), then booted.</summary>
     GameObject Boot(string panel, Action<GameObject> build)
     {
-        dir = TestHost.Fresh();
-        GameObject ui = SceneBuilder.Build();
-        GameObject go = TestHost.Child(ui, panel);
-        Object.DestroyImmediate(go.GetComponent<UIModel>());
-        build(go);
-        TestHost.Run(1);
+        GameObject ui = GameRound.Boot((panel, build));
+        dir = Application.persistentDataPath;
         return ui;
     }
 
@@ -282,20 +278,9 @@ public class MenusBTests
     [Fact]
     public void SpecialGamesPanelStartsTheChosenGameAndDropsItsHintAfterwards()
     {
-        SpecialGamePanel special = null;
-        GameObject ui = Boot("_SpecialGamePanel", panel =>
-        {
-            special = panel.AddComponent<SpecialGamePanel>();
-            special.finger = TestHost.Child<Image>(panel, "Finger");
-            special.bg = Button(panel, "Bg");
-            special.btn1 = Button(panel, "Btn1");
-            special.btn2 = Button(panel, "Btn2");
-        });
-        GameObject prefab = GameRound.Prefab<SpecialFlyBird>("SpecialFlyBird");
-        SpecialFlyBird bird = prefab.GetComponent<SpecialFlyBird>();
-        bird.obstacles = new[] { TestHost.Child(prefab, "Pipe"), TestHost.Child(prefab, "Low"), TestHost.Child(prefab, "High") };
-        bird.obstacleParent = TestHost.Child(prefab, "Obstacles").transform;
-        bird.player = TestHost.Child<Rigidbody2D>(prefab, "Bird");
+        GameObject ui = Boot("_SpecialGamePanel", GameRound.SpecialPanel);
+        SpecialGamePanel special = TestHost.Child<SpecialGamePanel>(ui, "_SpecialGamePanel");
+        GameRound.SpecialFlyBirdPrefab();
 
         UIManager.Instance.PushObject(UI_Type._SpecialGamePanel);
         Assert.True(special.finger.enabled);

@@ -159,20 +159,10 @@ public class RoundTests
     [Fact]
     public void SpecialGameFromTheHouseRunsUntilThePausePanelQuitsIt()
     {
-        TestHost.Fresh();
-        GameObject map = MapPanel();
-        var special = TestHost.Child(map.transform.parent.gameObject, "_SpecialGamePanel");
-        Object.DestroyImmediate(special.GetComponent<UIModel>());
-        var panel = special.AddComponent<SpecialGamePanel>();
-        panel.finger = TestHost.Child<Image>(special, "Finger");
-        panel.bg = TestHost.Child<Button>(special, "BG");
-        panel.btn1 = TestHost.Child<Button>(special, "Btn1");
-        panel.btn2 = TestHost.Child<Button>(special, "Btn2");
-        var prefab = GameRound.Prefab<SpecialFlyBird>("SpecialFlyBird").GetComponent<SpecialFlyBird>();
-        prefab.player = TestHost.Child<Rigidbody2D>(prefab.gameObject, "Player");
-        prefab.obstacleParent = TestHost.Child(prefab.gameObject, "Obstacles").transform;
-        prefab.obstacles = new[] { TestHost.Child(prefab.gameObject, "O1"), TestHost.Child(prefab.gameObject, "O2"), TestHost.Child(prefab.gameObject, "O3") };
-        TestHost.Run(1);
+        ui = GameRound.Boot(("_GamePanel", GameRound.Map), ("_SpecialGamePanel", GameRound.SpecialPanel));
+        GameObject map = TestHost.Child(ui, "_GamePanel");
+        var panel = TestHost.Child<SpecialGamePanel>(ui, "_SpecialGamePanel");
+        GameRound.SpecialFlyBirdPrefab();
 
         UIManager.Instance.PushObject(UI_Type._GamePanel);
         HostUI.Click(TestHost.Child(map, "_House"));
@@ -185,11 +175,11 @@ public class RoundTests
         Host.PressKey(KeyCode.Escape);
         TestHost.Frames(1);
         Assert.Equal(AbsDieGame.GameStatus.Pause, game.status);
-        HostUI.Click(TestHost.Child(map.transform.parent.gameObject, "_QuitPanel/_J_Button_Exit"));
+        HostUI.Click(TestHost.Child(ui, "_QuitPanel/_J_Button_Exit"));
         Assert.Equal(AbsDieGame.GameStatus.Runing, game.status);
         Host.PressKey(KeyCode.Escape);
         TestHost.Frames(1);
-        HostUI.Click(TestHost.Child(map.transform.parent.gameObject, "_QuitPanel/_J_Button_Yes"));
+        HostUI.Click(TestHost.Child(ui, "_QuitPanel/_J_Button_Yes"));
         TestHost.Frames(1);
         Assert.True(game == null);
         Assert.False(GameManager.Instance.IsPlaying());
@@ -199,14 +189,14 @@ public class RoundTests
     [Fact]
     public void TheUnlockPanelUnlocksIsland2OnceTheBestScoreReachesItsScore()
     {
-        TestHost.Fresh();
-        GameObject map = MapPanel();
-        GameObject unlock = TestHost.Child(map.transform.parent.gameObject, "_UnlockPanel");
-        Object.DestroyImmediate(unlock.GetComponent<UIModel>());
-        var panel = unlock.AddComponent<_UnlockPanel>();
-        panel.scoreTxt = TestHost.Child<Text>(unlock, "Score");
-        panel.exitBtn = TestHost.Child<Button>(unlock, "Exit");
-        TestHost.Run(1);
+        _UnlockPanel panel = null;
+        ui = GameRound.Boot(("_GamePanel", GameRound.Map), ("_UnlockPanel", unlock =>
+        {
+            panel = unlock.AddComponent<_UnlockPanel>();
+            panel.scoreTxt = TestHost.Child<Text>(unlock, "Score");
+            panel.exitBtn = TestHost.Child<Button>(unlock, "Exit");
+        }));
+        GameObject map = TestHost.Child(ui, "_GamePanel");
         UIManager.Instance.PushObject(UI_Type._GamePanel);
 
         GameContext.Instance.tophighscore = GameContext.unlocklevelscores - 1;
@@ -220,28 +210,6 @@ public class RoundTests
         Assert.False(GameContext.Instance.island2locked);
         Assert.False(TestHost.Child(map, "GameLock").activeSelf);
         Assert.Equal(Color.white, TestHost.Child<Image>(map, "BG/GameHead2").color);
-    }
-
-    /// <summary>The start's scene with the map panel (UI_GamePanelButton) as the scene holds it.</summary>
-    static GameObject MapPanel()
-    {
-        GameObject built = SceneBuilder.Build();
-        ui = built;
-        GameObject map = TestHost.Child(built, "_GamePanel");
-        Object.DestroyImmediate(map.GetComponent<UIModel>());
-        TestHost.Child<Animator>(map, "_Cloundd");
-        foreach (string b in new[] { "_House", "House2", "_O_button_PlayGame", "_O_button_Exit", "_O_button_trophy", "_O_button_store",
-            "_O_button_diary", "_O_button_Set", "_J_button_last", "_J_button_next", "_VideoBtn", "GameLock" })
-            TestHost.Child<Button>(map, b);
-        foreach (string t in new[] { "_T_Gold_Money", "_T_Gold_HP" })
-            TestHost.Child<Text>(map, t);
-        foreach (string i in new[] { "Tutorial_Finger_0", "Tutorial_Finger_1", "BG/GameHead2" })
-            TestHost.Child<Image>(map, i);
-        TestHost.Child<GameHeadLock>(map, "BG/GameHead2");
-        TestHost.Child(map, "GameHead1");
-        TestHost.Child(map, "GameHead3");
-        map.AddComponent<UI_GamePanelButton>();
-        return map;
     }
 
     [Fact]
