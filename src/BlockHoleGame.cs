@@ -134,6 +134,7 @@ public class BlockHoleGame : AbsDieGame
     protected override void UpdateGame()
     {
         base.UpdateGame();
+        if (status != GameStatus.Runing) return;
         TimeOverGameResult = touchPos.Count >= holeList.Count;
 
         float gt = Time.deltaTime;

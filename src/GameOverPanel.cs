@@ -1,7 +1,7 @@
 /*
  * Shows a game-over note whose title and text come from a task config through the language table,
- * then closes itself. A tap on the panel hides it at once. Entering it through the UI stack pops
- * it after 1.8 seconds, unless the loading panel is showing.
+ * then closes itself. It is entered through the UI stack, which pops it after 1.8 seconds, unless
+ * the loading panel is showing; a tap on the panel pops it at once.
  */
 using System.Collections;
 using UnityEngine;
@@ -21,7 +21,7 @@ public class GameOverPanel : UIBasePanel
         Instance = this;
         GetComponent<Button>().onClick.AddListener(() =>
         {
-            gameObject.SetActive(false);
+            UIManager.Instance.PopObject();
         });
     }
 

@@ -43,9 +43,9 @@ public class UIQuitPanel : UIBasePanel
 
 		if (_Achievement.type != GameManager.GameEntry.Note)
 		{
-			InitCale();
             while (UIManager.Instance.GetPeek() != null && UIManager.Instance.GetPeek() != UI_Type._GamePanel)
                 UIManager.Instance.PopObject();
+			InitCale();
         }
 		else
 		{

@@ -1,8 +1,8 @@
 /*
  * The screen between the games of a round. Init starts the round; GameOver scores a win or takes a
- * life for a loss, unlocks the tasks that reached their target, and then lets the player go on,
- * or, with no lives left, ends the round. The exit button leaves the round the way the pause
- * panel's quit does.
+ * life for a loss, unlocks the tasks that reached their target (the note goes on the UI stack), and
+ * then lets the player go on, taking this panel off the stack and hiding the panels, or, with no
+ * lives left, ends the round. The exit button leaves the round the way the pause panel's quit does.
  */
 using System;
 using UnityEngine;
@@ -32,7 +32,8 @@ public class _AchievementPanel : UIBasePanel
         playBtn = UIManager.Instance.FindGetChild(gameObject, "gameover_play_txt").parent.GetComponent<Button>();
         playBtn.onClick.AddListener(() =>
         {
-            Hide();
+            UIManager.Instance.uiStack.Pop();
+            UIManager.Instance.DestoryAllUI();
             GameManager.Instance.PlayNextGame();
         });
         exitBtn = UIManager.Instance.FindGetChild(gameObject, "gameover_exit_txt").parent.GetComponent<Button>();
@@ -64,6 +65,7 @@ public class _AchievementPanel : UIBasePanel
         scoreTxt.text = Scores.Instance.currentScore + "";
         bestTxt.text = GameContext.Instance.tophighscore + "";
 
+        bool note = false;
         foreach (TaskConfig task in ConfigManager.Instance.GetTaskList())
         {
             if (!task.unlocked && Convert.ToInt32(GameContext.Instance.GetValue(task.task)) >= task.target_times)
@@ -71,7 +73,12 @@ public class _AchievementPanel : UIBasePanel
                 task.unlocked = true;
                 ConfigManager.Instance.UpdateTask(task);
                 GameOverPanel.Instance.Init(task);
+                note = true;
             }
+        }
+        if (note)
+        {
+            UIManager.Instance.PushObject(UI_Type._GameOverPanel);
         }
         AdMgr.Instance.setGameCount();
 

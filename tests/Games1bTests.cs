@@ -3,6 +3,7 @@
 // played to its win and to its loss, and its round's record checked once the end state is left.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Dir = FingerGestures.SwipeDirection;
@@ -228,6 +229,10 @@ public class Games1bTests
         });
         if (win) Fingers.OnFingerDown(new FingerEvent { Selection = game.balloon.transform.Find("hole0").gameObject });
         TestHost.Run(3.5f);
+        AudioSource effect = ((AudioSource[])UnityEngine.Object.FindObjectsOfType(typeof(AudioSource))).Single(s => s.clip.name == (win ? "win" : "die"));
+        effect.Stop(); // the clip ends; the game is over, so it plays no more
+        TestHost.Frames(2);
+        Assert.False(effect.isPlaying);
         Ends(game, win);
     }
 }

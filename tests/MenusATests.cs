@@ -172,7 +172,7 @@ public class MenusATests : IDisposable
     {
         GameObject map = OpenMap();
         // The ad config server's answer (none here) comes over the network before the video loads.
-        for (int i = 0; i < 1000 && !AdMgr.Instance.IsRewardVideoAdLoaded; i++) { Thread.Sleep(5); TestHost.Frames(1); }
+        TestHost.Until(() => AdMgr.Instance.IsRewardVideoAdLoaded);
         HostUI.Click(C(map, "_VideoBtn"));
         TestHost.Frames(5);
         Assert.Equal(125, GameContext.Instance.coin);

@@ -269,10 +269,12 @@ public class MenusBTests
 
         TaskConfig task = ConfigManager.Instance.GetTaskList()[0];
         GameOverPanel.Instance.Init(task);
+        UIManager.Instance.PushObject(UI_Type._GameOverPanel);
         Assert.True(note.activeSelf);
         Assert.Equal(ConfigManager.Instance.GetLanguageText(task.title), GameOverPanel.Instance.title.text);
         HostUI.Click(note);
         Assert.False(note.activeSelf);
+        Assert.Equal(UI_Type._PlayPanel, Peek());
     }
 
     [Fact]

@@ -18,6 +18,43 @@ public class RoundTests
             GameRound.Prefab<ScareGame>(name);
     }
 
+    /// <summary>The names in the island's row of GameRandomManager.games, once each.</summary>
+    static string[] Names(int island)
+    {
+        return Enumerable.Range(0, GameRandomManager.games.GetLength(1)).Select(i => ((GameManager.GameName)GameRandomManager.games[island, i]).ToString()).Distinct().ToArray();
+    }
+
+    /// <summary>The scene booted with the map showing, turned to the island by its next button.</summary>
+    static GameObject Map(int island)
+    {
+        ui = GameRound.Boot(("_GamePanel", GameRound.Map));
+        foreach (string name in Names(island))
+            GameRound.Prefab<ScareGame>(name);
+        GameObject map = TestHost.Child(ui, "_GamePanel");
+        GameContext.Instance.island2locked = false;
+        UIManager.Instance.PushObject(UI_Type._GamePanel);
+        for (int i = 0; i < island; i++)
+            HostUI.Click(TestHost.Child(map, "_J_button_next"));
+        return map;
+    }
+
+    /// <summary>A Normal round begun by the map's Play and the interface panel's Play.</summary>
+    static void PlayFrom(GameObject map)
+    {
+        HostUI.Click(TestHost.Child(map, "_O_button_PlayGame"));
+        HostUI.Click(TestHost.Child(ui, "_InterfacePanel/_B_Button_Play"));
+    }
+
+    /// <summary>Escape and the quit panel's Yes, which must bring the player back to the map.</summary>
+    static void QuitToTheMap(GameObject map)
+    {
+        Host.PressKey(KeyCode.Escape);
+        TestHost.Frames(1);
+        HostUI.Click(TestHost.Child(ui, "_QuitPanel/_J_Button_Yes"));
+        Assert.Equal(UI_Type._GamePanel, UIManager.Instance.GetPeek());
+        Assert.True(map.activeSelf);
+    }
+
     static AbsDieGame Current()
     {
         return ((AbsDieGame[])Object.FindObjectsOfType(typeof(AbsDieGame))).Single(g => g.gameObject.activeSelf);
@@ -39,8 +76,10 @@ public class RoundTests
         GameRound.End(game);
     }
 
+    /// <summary>Play on the between-games screen, once a task note over it has closed itself.</summary>
     static void PlayOn()
     {
+        TestHost.Run(2);
         HostUI.Click(TestHost.Child(ui, "_AchievementPanel/Play"));
         TestHost.Frames(2);
     }
@@ -48,8 +87,7 @@ public class RoundTests
     [Fact]
     public void NormalRoundOnIsland0ScoresWinsAndTakesALifeForALoss()
     {
-        var names = Enumerable.Range(0, GameRandomManager.games.GetLength(1)).Select(i => (GameManager.GameName)GameRandomManager.games[0, i]);
-        Boot(names.Select(n => n.ToString()).Distinct().ToArray());
+        Boot(Names(0));
         _AchievementPanel.Instance.Init(GameManager.GameEntry.Normal, 0);
         Win();
         int first = Scores.Instance.currentScore;
@@ -66,6 +104,44 @@ public class RoundTests
         Assert.Equal(2, GameContext.Instance.wincount);
         Assert.Equal(1, GameContext.Instance.diecount);
         Assert.True(TestHost.Child(ui, "_AchievementPanel/Play").activeSelf);
+    }
+
+    [Fact]
+    public void LeavingARoundOnIsland2GoesBackToTheMapWithItsCablesReset()
+    {
+        GameObject map = Map(1);
+        GameObject cables = TestHost.Child(map, "BG/GameHead2/Cables");
+        Host.Send(cables, "CreateCable"); // the cables' animation event
+        Assert.True(TestHost.Child(cables, "Cable_2").activeSelf);
+        PlayFrom(map);
+        Win();
+        HostUI.Click(TestHost.Child(ui, "_AchievementPanel/Exit"));
+        Assert.Equal(UI_Type._GamePanel, UIManager.Instance.GetPeek());
+        Assert.False(TestHost.Child(cables, "Cable_2").activeSelf);
+
+        PlayFrom(map);
+        Win();
+        PlayOn();
+        QuitToTheMap(map);
+        Assert.False(TestHost.Logged("Exception"));
+    }
+
+    [Fact]
+    public void PlayOnTakesTheBetweenGamesPanelOffTheUIStackAndEscapeLeavesTheRound()
+    {
+        GameObject map = Map(0);
+        PlayFrom(map);
+        UI_Type[] before = UIManager.Instance.uiStack.ToArray();
+        for (int i = 0; i < 3; i++)
+        {
+            Win();
+            PlayOn();
+        }
+        Assert.Equal(before, UIManager.Instance.uiStack.ToArray());
+        Assert.DoesNotContain(ui.transform.Cast<Transform>(), panel => panel.gameObject.activeSelf);
+
+        Win();
+        QuitToTheMap(map);
     }
 
     [Fact]
@@ -114,6 +190,8 @@ public class RoundTests
         GameRound.End(bonus);
 
         Assert.Equal("2", TestHost.Child<Text>(GameUI.Instance.gameObject, "LevelUp/Coin").text);
+        // The ad config server's answer (none here) comes over the network before the video loads.
+        TestHost.Until(() => AdMgr.Instance.IsRewardVideoAdLoaded);
         HostUI.Click(GameUI.Instance.doubleBtn.gameObject);
         TestHost.Frames(3);
         Assert.Equal(coins + 4, GameContext.Instance.coin);
@@ -138,7 +216,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void ATaskThatReachesItsTargetIsUnlockedSavedAndShown()
+    public void ATaskThatReachesItsTargetIsUnlockedSavedAndShownForItsTime()
     {
         Boot("Scare");
         GameRound.Start<ScareGame>("Scare");
@@ -151,6 +229,9 @@ public class RoundTests
         Assert.False(below.unlocked);
         Assert.True(GameOverPanel.Instance.gameObject.activeSelf);
         Assert.Equal(ConfigManager.Instance.GetLanguageText(reached.title), GameOverPanel.Instance.title.text);
+        TestHost.Run(2);
+        Assert.False(GameOverPanel.Instance.gameObject.activeSelf);
+        Assert.Equal(UI_Type._AchievementPanel, UIManager.Instance.GetPeek());
 
         TestHost.Restart(Application.persistentDataPath);
         Assert.True(ConfigManager.Instance.GetTaskList().First(t => t.id == reached.id).unlocked);

@@ -37,7 +37,7 @@ public class SdkTests
         using (HttpListener server = config == null ? null : Serve(config))
         {
             UnityEngine.Object.Instantiate(sdk);
-            for (int i = 0; i < 1000 && !TestHost.Logged("AdMgr getArr()"); i++) { Thread.Sleep(5); TestHost.Frames(1); }
+            TestHost.Until(() => TestHost.Logged("AdMgr getArr()"));
         }
         TestHost.Frames(2);
         return AdMgr.Instance;

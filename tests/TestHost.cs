@@ -58,6 +58,16 @@ public static class TestHost
         Frames((int)Math.Ceiling(seconds / dt), dt);
     }
 
+    /// <summary>Frames a few real milliseconds apart until done holds, for what comes over the network (the ad config's answer).</summary>
+    public static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 1000 && !done(); i++)
+        {
+            System.Threading.Thread.Sleep(5);
+            Host.Frame(1f / 60);
+        }
+    }
+
     /// <summary>The child at a path such as "Play/lightBar/yao_light", made where missing.</summary>
     public static GameObject Child(GameObject parent, string path)
     {

@@ -28,6 +28,7 @@ public static class Program
         HostUI.Click(SceneBuilder.Child(ui, "_InterfacePanel/_B_Button_Play"));
         Run(ConfigManager.Instance.GetGameConfig(kind).time + 0.5f);
         EndState("Win");
+        Run(2); // the task note over the between-games screen closes itself
 
         HostUI.Click(SceneBuilder.Child(ui, "_AchievementPanel/Play"));
         Run(0.5f);
