@@ -1,6 +1,6 @@
 /*
- * Keeps one lazily created coin balance, read from GameContext once; adding clamps to maxCoins and
- * writes back.
+ * Keeps one lazily created coin balance, read from GameContext once; adding starts from GameContext's
+ * current balance, clamps to maxCoins and writes back.
  */
 using UnityEngine;
 
@@ -22,7 +22,7 @@ public class Coins
 	}
 	
 	public void AddCoins(int count) {
-		currentCoins += count;
+		currentCoins = zenveLix.Cs.Singleton<GameContext>.Instance.coin + count;
 		// Example: 99990 plus 20 clamps to 99999.
 		if (currentCoins > maxCoins) {
 			currentCoins = maxCoins;

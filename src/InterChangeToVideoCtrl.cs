@@ -1,8 +1,8 @@
 /*
  * Decides on each interstitial request whether to show a rewarded video instead, using daily caps
  * and a minimum wait, and keeps the day's counts in memory. Init must run first because it loads
- * or resets the counts and marks the session start. OnCloseGame saves the counts back under the
- * same keys that Init reads.
+ * or resets the counts and marks the session start. OnCloseGame saves the counts and the day back
+ * under the same keys that Init reads.
  */
 using System;
 using UnityEngine;
@@ -85,6 +85,7 @@ public class InterChangeToVideoCtrl {
         ES2.Save(todayWatchVideo, "Hw_TodayWatchVideo");
         ES2.Save(lastPlayVideoTime, "Hw_LastPlayVideoTime");
         ES2.Save(todayChangeTimes, "Hw_TodayChangeTimes");
+        ES2.Save(DateTime.Now, "lastPlayTime");
     }
 
 

@@ -133,6 +133,13 @@ public class UIEverydayLoginPanel : UIBasePanel
     //领取今天的礼品信息
     void InitialTodayGiftData()
     {
+        string today = System.DateTime.Now.ToString("yyyy-MM-dd");
+        if (GameContext.Instance.lastlogintime != today)
+        {
+            GameContext.Instance.lastlogintime = today;
+            GameContext.Instance.isgotdalygifttime = false;
+        }
+        isTodayGotGift = GameContext.Instance.isgotdalygifttime;
     }
 
     //显示/领取今天的礼物
@@ -250,6 +257,7 @@ public class UIEverydayLoginPanel : UIBasePanel
     private void SaveDailyGiftStatus()
     {
         GameContext.Instance.continuelogindays++;
+        GameContext.Instance.isgotdalygifttime = true;
     }
 
 

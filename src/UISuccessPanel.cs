@@ -152,6 +152,9 @@ public class UISuccessPanel : UIBasePanel
     {
         base.OnEnter(uI_Type);
         Show();
+        // The cells are made in Start.
+        if (cellList != null)
+            RefreshAll();
     }
 
     public override void OnResume (UI_Type uI_Type)

@@ -16,6 +16,18 @@ public static class GameRound
     public static GameObject Boot(params (string panel, Action<GameObject> build)[] panels)
     {
         TestHost.Fresh();
+        return Build(panels);
+    }
+
+    /// <summary>The program started again on the same data folder, its panels built as in Boot.</summary>
+    public static GameObject Restart(params (string panel, Action<GameObject> build)[] panels)
+    {
+        TestHost.Restart(Application.persistentDataPath);
+        return Build(panels);
+    }
+
+    static GameObject Build((string panel, Action<GameObject> build)[] panels)
+    {
         GameObject ui = SceneBuilder.Build();
         foreach (var panel in panels)
         {

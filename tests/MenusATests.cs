@@ -177,6 +177,16 @@ public class MenusATests : IDisposable
         TestHost.Frames(5);
         Assert.Equal(125, GameContext.Instance.coin);
         Assert.Equal(UI_Type._VideoPanel, Peek());
+
+        // Coins earned since (the level-up game's two) are kept by the next video.
+        Scores.Instance.GetLevelUpCoin();
+        Scores.Instance.GetLevelUpCoin();
+        Scores.Instance.StoreLevelUpCoin();
+        UIManager.Instance.PopObject();
+        TestHost.Until(() => AdMgr.Instance.IsRewardVideoAdLoaded);
+        HostUI.Click(C(map, "_VideoBtn"));
+        TestHost.Frames(5);
+        Assert.Equal(132, GameContext.Instance.coin);
     }
     // Shop
 
@@ -302,24 +312,37 @@ public class MenusATests : IDisposable
 
     // Daily gift
 
+    static void DailyGift(GameObject go)
+    {
+        Buttons(go, "_J_Button_RECE", "_J_Button_Exit");
+        for (int i = 0; i < 7; i++)
+        {
+            GameObject day = Make(go, "_J_Button_Day/Day" + i);
+            day.AddComponent<Image>();
+            TestHost.Child<Text>(day, "_T_Text_Day");
+            Make(day, "_Gold");
+            Make(day, "_Check");
+            TestHost.Child<Image>(day, "_J_Gold").sprite = Resources.Load<Sprite>("_UI_Picture/_EveryDay/gold_" + i);
+        }
+        Popup(go);
+        go.AddComponent<UIEverydayLoginPanel>();
+    }
+
     static GameObject OpenDailyGift(int loginDays)
     {
         GameObject gift = Boot("_EverydayLoginPanel", go =>
         {
             GameContext.Instance.continuelogindays = loginDays;
-            Buttons(go, "_J_Button_RECE", "_J_Button_Exit");
-            for (int i = 0; i < 7; i++)
-            {
-                GameObject day = Make(go, "_J_Button_Day/Day" + i);
-                day.AddComponent<Image>();
-                TestHost.Child<Text>(day, "_T_Text_Day");
-                Make(day, "_Gold");
-                Make(day, "_Check");
-                TestHost.Child<Image>(day, "_J_Gold").sprite = Resources.Load<Sprite>("_UI_Picture/_EveryDay/gold_" + i);
-            }
-            Popup(go);
-            go.AddComponent<UIEverydayLoginPanel>();
+            DailyGift(go);
         });
+        UIManager.Instance.PushObject(UI_Type._EverydayLoginPanel);
+        return gift;
+    }
+
+    /// <summary>The program started again on the same data folder, and the daily gift opened.</summary>
+    static GameObject ReopenDailyGift()
+    {
+        GameObject gift = GameRound.Restart(("_EverydayLoginPanel", DailyGift)).transform.Find("_EverydayLoginPanel").gameObject;
         UIManager.Instance.PushObject(UI_Type._EverydayLoginPanel);
         return gift;
     }
@@ -358,6 +381,28 @@ public class MenusATests : IDisposable
         Assert.Equal(120, GameContext.Instance.coin);
         Assert.Equal(2, GameContext.Instance.continuelogindays);
         Assert.Equal("shop_1", C(gift.transform.parent.gameObject, "_DrawPanel/_Icon").GetComponent<Image>().sprite.name);
+    }
+
+    [Fact]
+    public void DailyGiftIsGivenOnceADayAcrossStarts()
+    {
+        GameObject gift = OpenDailyGift(0);
+        HostUI.Click(C(gift, "_J_Button_Day/Day0"));
+        Assert.Equal(170, GameContext.Instance.coin);
+
+        gift = ReopenDailyGift();
+        Assert.True(C(gift, "_J_Button_Day/Day0/_Check").activeSelf);
+        HostUI.Click(C(gift, "_J_Button_Day/Day1"));
+        Assert.Equal(0, ConfigManager.Instance.GetItemList()[1].count);
+        Assert.Equal(1, GameContext.Instance.continuelogindays);
+
+        // The next day: the day saved at the last start is yesterday.
+        GameContext.Instance.lastlogintime = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
+        gift = ReopenDailyGift();
+        HostUI.Click(C(gift, "_J_Button_Day/Day1"));
+        Assert.Equal(1, ConfigManager.Instance.GetItemList()[1].count);
+        Assert.Equal(2, GameContext.Instance.continuelogindays);
+        Assert.Equal(170, GameContext.Instance.coin);
     }
 
     // Settings

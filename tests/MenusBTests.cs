@@ -137,30 +137,36 @@ public class MenusBTests
         Assert.False(panel.activeSelf);
     }
 
+    /// <summary>The achievements panel (the diary): its buttons, the cell template and the reward popup.</summary>
+    static void Achievements(GameObject panel)
+    {
+        Button(panel, "_J_Button_Exit");
+        Button(panel, "_AtPass");
+        TestHost.Child<Text>(panel, "_T_Text_Sid");
+        GameObject cell = TestHost.Child(panel, "List/_ReceiveOne");
+        foreach (string text in new[] { "_Award_MText1", "_Award_Text", "_Gold_Text" })
+            TestHost.Child<Text>(cell, text);
+        TestHost.Child<Image>(cell, "_Li");
+        TestHost.Child(cell, "_Sid1/_Sid12");
+        UISuccessPanel success = panel.AddComponent<UISuccessPanel>();
+        success.progressText = TestHost.Child<Text>(panel, "Progress");
+        success.nextGameIcon = TestHost.Child<Image>(panel, "Next");
+        success.nextGameIconBg = TestHost.Child<Image>(panel, "NextBg");
+        GameObject draw = panel.transform.parent.Find("_DrawPanel").gameObject;
+        TestHost.Child<Image>(draw, "_Icon");
+        TestHost.Child(draw, "_A_Award");
+        TestHost.Child(draw, "_B_Ling");
+    }
+
     [Fact]
     public void AchievementsListEveryTaskPayAnUnlockedRewardOnceAndShowTheNextGame()
     {
-        UISuccessPanel success = null;
         GameObject ui = Boot("_SuccessJJPanel", panel =>
         {
-            Button(panel, "_J_Button_Exit");
-            Button(panel, "_AtPass");
-            TestHost.Child<Text>(panel, "_T_Text_Sid");
-            GameObject cell = TestHost.Child(panel, "List/_ReceiveOne");
-            foreach (string text in new[] { "_Award_MText1", "_Award_Text", "_Gold_Text" })
-                TestHost.Child<Text>(cell, text);
-            TestHost.Child<Image>(cell, "_Li");
-            TestHost.Child(cell, "_Sid1/_Sid12");
-            success = panel.AddComponent<UISuccessPanel>();
-            success.progressText = TestHost.Child<Text>(panel, "Progress");
-            success.nextGameIcon = TestHost.Child<Image>(panel, "Next");
-            success.nextGameIconBg = TestHost.Child<Image>(panel, "NextBg");
-            GameObject draw = panel.transform.parent.Find("_DrawPanel").gameObject;
-            TestHost.Child<Image>(draw, "_Icon");
-            TestHost.Child(draw, "_A_Award");
-            TestHost.Child(draw, "_B_Ling");
+            Achievements(panel);
             ConfigManager.Instance.GetTaskList()[1].unlocked = true;
         });
+        UISuccessPanel success = ui.transform.Find("_SuccessJJPanel").GetComponent<UISuccessPanel>();
         Transform list = ui.transform.Find("_SuccessJJPanel/List");
         Assert.Equal(ConfigManager.Instance.GetTaskList().Count, list.childCount);
         UIManager.Instance.PushObject(UI_Type._SuccessJJPanel);
@@ -184,6 +190,27 @@ public class MenusBTests
         TestHost.Restart(dir);
         Assert.True(ConfigManager.Instance.GetTaskList()[1].got);
         Assert.Equal(coins + 30, GameContext.Instance.coin);
+    }
+
+    [Fact]
+    public void AchievementsOpenedAgainShowATaskUnlockedInARoundAtTheTop()
+    {
+        GameObject ui = Boot("_SuccessJJPanel", Achievements);
+        GameRound.Prefab<ScareGame>("Scare");
+        Transform list = ui.transform.Find("_SuccessJJPanel/List");
+        UIManager.Instance.PushObject(UI_Type._SuccessJJPanel);
+        HostUI.Click(ui.transform.Find("_SuccessJJPanel/_J_Button_Exit").gameObject);
+
+        ScareGame game = GameRound.Start<ScareGame>("Scare");
+        GesturesManager.Instance.OnFingerDown(new FingerEvent());
+        GameRound.End(game);
+        TaskConfig died = ConfigManager.Instance.GetTaskList().First(t => t.task == "diecount" && t.unlocked);
+
+        UIManager.Instance.PushObject(UI_Type._SuccessJJPanel);
+        AchievementCell first = list.GetChild(0).GetComponent<AchievementCell>();
+        Assert.True(first.UnlockedAndNotGot());
+        Assert.Equal(Color.white, first.transform.Find("_Li").GetComponent<Image>().color);
+        Assert.Equal(ConfigManager.Instance.GetLanguageText(died.title), first.transform.Find("_Award_MText1").GetComponent<Text>().text);
     }
 
     [Fact]

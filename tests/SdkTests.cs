@@ -31,6 +31,12 @@ public class SdkTests
         TestHost.Fresh();
         if (installedDaysAgo > 0)
             PlayerPrefs.SetString("Hw_InstallTime", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - installedDaysAgo * 86400L).ToString());
+        return Start(config);
+    }
+
+    /// <summary>The _SDK prefab instantiated on the current data folder; config null: no server.</summary>
+    static AdMgr Start(string config)
+    {
         new GameObject("HwAdStatus").AddComponent<Text>();
         GameObject sdk = Host.Prefab("_SDK");
         sdk.AddComponent<SDKManager>();
@@ -102,6 +108,11 @@ public class SdkTests
         mgr.ShowReward(r => rewarded = r);
         Host.Send(mgr.gameObject, "OnRewardedVideoClosedEvent", Config_Android.REWARD_ID_MOPUB);
         Assert.False(rewarded);
+
+        // A start later the same day keeps the day's count.
+        TestHost.Restart(Application.persistentDataPath);
+        Start(null);
+        Assert.Equal(2, InterChangeToVideoCtrl.Instance.todayWatchVideo);
     }
 
     [Fact]
