@@ -187,6 +187,7 @@ public abstract class AbsDieGame : MonoBehaviour {
             tutorial = o.GetComponent<Animator>();
             tutorial.transform.parent = transform;
         }
+        tutorial.gameObject.SetActive(true);
         tutorial.SetInteger("Type",(int)type+1);
         tutorial.transform.position = v;
 

@@ -498,9 +498,8 @@ public class AdMgr : MonoBehaviour
                 return false;
 
             }
-            // Installs younger than either threshold skip pacing and get the SDK availability
-            // result.
-            return HwAdsCtrl.IsInterstitialAvailable();
+            // Installs younger than either threshold get no interstitial.
+            return false;
         }
     }
 

@@ -516,7 +516,7 @@ public class Changementdelangue
         TextUtils.Resigter(success_fallTxt, TextUtils.success_fall_txt);
         TextUtils.Resigter(success_sunshineTxt, TextUtils.success_sunshine_txt);
         TextUtils.Resigter(success_killerTxt, TextUtils.success_killer_txt);
-        TextUtils.Resigter(success_levesTxt, TextUtils.success_levels_txt);
+        TextUtils.Resigter(success_levesTxt, TextUtils.success_leves_txt);
         TextUtils.Resigter(success_persistentTxt, TextUtils.success_persistent_txt);
         TextUtils.Resigter(success_ducksTxt, TextUtils.success_ducks_txt);
         TextUtils.Resigter(success_landingTxt, TextUtils.success_landing_txt);
@@ -532,7 +532,7 @@ public class Changementdelangue
         TextUtils.Resigter(success_tryTxt, TextUtils.success_try_txt);
         TextUtils.Resigter(success_bookTxt, TextUtils.success_book_txt);
 
-        TextUtils.Resigter(success_bonussTxt, TextUtils.success_bonus_txt);
+        TextUtils.Resigter(success_bonussTxt, TextUtils.success_bnuss_txt);
         TextUtils.Resigter(success_byTxt, TextUtils.success_by_txt);
         TextUtils.Resigter(success_hardTxt, TextUtils.success_hard_txt);
         TextUtils.Resigter(success_catchTxt, TextUtils.success_catch_txt);
@@ -592,7 +592,7 @@ public class Changementdelangue
         TextUtils.Resigter(success_daysTxt, TextUtils.success_days_txt);
 
         TextUtils.Resigter(success_humTxt, TextUtils.success_hum_txt);
-        TextUtils.Resigter(success_killedsTxt, TextUtils.success_killed_txt);
+        TextUtils.Resigter(success_killedsTxt, TextUtils.success_klleds_txt);
         TextUtils.Resigter(success_makerTxt, TextUtils.success_maker_txt);
         TextUtils.Resigter(success_shipTxt, TextUtils.success_ship_txt);
 

@@ -1,6 +1,6 @@
 /*
- * Keeps one lazily created coin balance, read from GameContext once; adding starts from GameContext's
- * current balance, clamps to maxCoins and writes back.
+ * Keeps one lazily created coin balance, read from GameContext once; adding and spending start from
+ * GameContext's current balance, adding clamps to maxCoins, and both write back.
  */
 using UnityEngine;
 
@@ -31,13 +31,14 @@ public class Coins
 	} 
 	
 	public bool CostCoins(int count) {
-		int temp = currentCoins - count;
+		int temp = zenveLix.Cs.Singleton<GameContext>.Instance.coin - count;
 		// Cost 80 against 50 gives -30: refused, balance unchanged.
 		if (temp < 0) {
 			return false;
 		}
 		else {
 			currentCoins = temp;
+			SaveCoins();
 			return true;
 		}
 	}

@@ -155,6 +155,7 @@ public class ConfigManager
         GameContext.Instance.currentlanguage = type;
         Dictionary<string, string> dict = new Dictionary<string, string>();
         var all = model.SelectAll<Language>();
+        languageDict = all;
         Type t = typeof(Language);
         var field = t.GetField(type);
         foreach (var obj in all)

@@ -58,7 +58,8 @@ public class GamePool : MonoBehaviour {
         }
 
         Debug.Log("Load game " +  gameName);
-        newGameObject = Instantiate(newGameObject);
+        if (newGameObject)
+            newGameObject = Instantiate(newGameObject);
         if (newGameObject)
         {
             res = newGameObject.GetComponent<AbsDieGame>();

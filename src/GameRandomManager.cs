@@ -238,6 +238,6 @@ public class GameRandomManager
     }
     public bool IsMaxLevel()
     {
-        return currentLevel == MAX_LEVEL + 1;
+        return currentLevel == MAX_LEVEL;
     }
 }

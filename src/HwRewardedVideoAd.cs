@@ -22,8 +22,8 @@ public class HwRewardedVideoAd : MonoBehaviour
     public String adUnitid;
 
     /// <summary>
-    /// Set true by this unit's load handler; cleared by Show and by each request that is actually
-    /// sent.
+    /// Set true by this unit's load handler; cleared by Show, by this unit's expiry and by each
+    /// request that is actually sent.
     /// </summary>
     protected bool isLoaded;
 
@@ -317,6 +317,7 @@ public class HwRewardedVideoAd : MonoBehaviour
         if (adUnit == adUnitid)
         {
             Debug.Log("Hw Rewarded video expired for ad unit " + adUnit);
+            isLoaded = false;
             // Unlike a load failure, no network check is made before re-requesting.
             if (HwAdsCtrl.AutoLoadAd)
             {

@@ -19,7 +19,7 @@ public class InterChangeToVideoCtrl {
 	}
 
 	public int todayWatchVideo;
-    private int lastVideoDisSecond;
+    private float lastVideoDisSecond;
     public DateTime lastPlayVideoTime;
     private int todayChangeTimes;
     private DateTime lastPlayTime;
@@ -50,7 +50,7 @@ public class InterChangeToVideoCtrl {
 
     private bool IsChangeToVideo() {
         // Whole seconds since the last recorded video.
-        lastVideoDisSecond = (int)HwTools.Instance.GetSeconds(lastPlayVideoTime, DateTime.Now);
+        lastVideoDisSecond = HwTools.Instance.GetSeconds(lastPlayVideoTime, DateTime.Now);
         Debug.LogFormat("IsRewardVideoAdLoaded:{0},lastVideoDisMinute:{1},todayChangeTimes:{2},lastPlayVideoTime:{3},firest:{4}", AdMgr.Instance.IsRewardVideoAdLoaded, lastVideoDisSecond, todayChangeTimes, lastPlayVideoTime, HwTools.Instance.GetSeconds(fistrEnterGame, DateTime.Now));
         // Every condition must hold: a video is loaded, fewer than 3 videos have been watched
         // today, at least InterChangeToVideoIntervalTime minutes have passed both since Init and

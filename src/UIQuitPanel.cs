@@ -27,14 +27,14 @@ public class UIQuitPanel : UIBasePanel
 
     private void _J_Button_Exit_OnClick()//继续玩
     {
-		AnalyticsCtrl.PostEvent("pause", "click", "quit");
+		AnalyticsCtrl.PostEvent("pause", "click", "continue");
 		GameManager.Instance.Resume();
 		gameObject.SetActive(false);
     }
 
     private void _J_Button_Yes_OnClick()
     {
-		AnalyticsCtrl.PostEvent("pause", "click", "continue");
+		AnalyticsCtrl.PostEvent("pause", "click", "quit");
 		UIManager.Instance.IsDownEsc = true;
 		GameUI.Instance.HideAll();
 		_Achievement.Hide();

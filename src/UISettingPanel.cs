@@ -130,7 +130,7 @@ public class UISettingPanel : UIBasePanel
                     {
                         transform.gameObject.SetActive(false);
                     }
-                    isMatch = true;
+                    isMatch = LanguageConfig.Instance.languageDatas[i].IsShowLanguage();
                 }
             }
 

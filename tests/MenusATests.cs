@@ -415,6 +415,7 @@ public class MenusATests : IDisposable
             GameObject content = TestHost.Child<GridLayoutGroup>(go, "Languages/Content").gameObject;
             Buttons(content, "english", "chinese", "chinesetr");
             go.AddComponent<UISettingPanel>().fuckTable = content.transform;
+            LanguageConfig.Instance.languageDatas[2].SetShowLanguage(false);  // a language the config hides is not offered
         });
         UIManager.Instance.PushObject(UI_Type._SettingPanel);
         return settings;
@@ -448,6 +449,8 @@ public class MenusATests : IDisposable
     public void SettingsLanguageSwitchesEveryCaptionAndIsKeptForTheNextStart()
     {
         GameObject settings = OpenSettings();
+        Assert.True(C(settings, "Languages/Content/chinese").activeSelf);
+        Assert.False(C(settings, "Languages/Content/chinesetr").activeSelf);
         GameObject ui = settings.transform.parent.gameObject;
         Assert.Equal("Play", C(ui, "_PlayPanel/_T_Text_Play1").GetComponent<Text>().text);
         HostUI.Click(C(settings, "Languages/Content/chinese"));

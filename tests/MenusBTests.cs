@@ -126,13 +126,17 @@ public class MenusBTests
         Assert.False(ui.transform.Find("_ShoppingPanel/_Tab/_J_Button_Tab1/_J_Button_Tab").gameObject.activeSelf);
         UIManager.Instance.PopObject();
 
+        ConfigManager.Instance.AddItem("item_2", 1);
         HostUI.Click(panel.transform.Find("Item1").gameObject);
+        HostUI.Click(panel.transform.Find("Item3").gameObject);
         Assert.Equal(Color.white, UIInterfacePanel.Instance.item1.color);
         Assert.Equal(Color.gray, UIInterfacePanel.Instance.item2.color);
         HostUI.Click(panel.transform.Find("_B_Button_Play").gameObject);
         TestHost.Frames(1);
         Assert.Equal(AbsDieGame.GameStatus.Runing, Object.FindObjectOfType<ScareGame>().status);
         Assert.Equal(0, ConfigManager.Instance.GetItemList()[0].count);
+        Assert.Equal(0, ConfigManager.Instance.GetItemList()[2].count);
+        Assert.Equal(0, ConfigManager.Instance.GetItemList()[3].count);
         Assert.Equal(6, GameContext.Instance.lives);
         Assert.False(panel.activeSelf);
     }

@@ -1,6 +1,7 @@
 // The SDK jobs: the _SDK prefab's boot with the ad config server (served here on 127.0.0.1) or without it,
 // rewarded videos, interstitial pacing, purchases on the unpaid store, the leaderboard and the rating.
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
@@ -76,6 +77,7 @@ public class SdkTests
         Assert.Equal(10, AdMgr.NoAdsInterval);
         Assert.Equal("DE", PlayerPrefs.GetString("Hw_CountryCode"));
         Assert.True(HwAdsCtrl.IsInterstitialAvailable());
+        Assert.False(mgr.IsInterStitialAdLoaded);  // installed under noadtime seconds ago
         Assert.True(HwAdsCtrl.IsRewardedVideoAvailable());
 
         // No server: the defaults stay, a new install gets no interstitial unit, the rewarded one loads.
@@ -92,6 +94,10 @@ public class SdkTests
     public void RewardedVideo_ReportsRewardAndCountsTheDay()
     {
         AdMgr mgr = Boot(null);
+        // The loaded video expires: another is asked for.
+        int asked = Host.Log.Count(l => l.Contains("Hw load rewarded video"));
+        Host.Send(mgr.gameObject, "OnRewardedVideoExpiredEvent", Config_Android.REWARD_ID_MOPUB);
+        Assert.Equal(asked + 1, Host.Log.Count(l => l.Contains("Hw load rewarded video")));
         AudioSource music = new GameObject("Music").AddComponent<AudioSource>();
         bool? rewarded = null;
         mgr.ShowReward(r => rewarded = r);
