@@ -55,6 +55,7 @@ public class AvoidLightningGame : AbsDieGame
         girlAnimator.Rebind();
         foreach (Animator ani in cloudAnimators)
         {
+            ani.gameObject.SetActive(true);
             ani.Rebind();
         }
 
@@ -125,7 +126,7 @@ public class AvoidLightningGame : AbsDieGame
         int pos = gesture.Selection.name.ToCharArray()[7] - 49;
         if (pos == currentPos)
             return;
-        StartCoroutine(MoveNextPos(pos));
+        moveCoroutine = StartCoroutine(MoveNextPos(pos));
     }
 
     IEnumerator MoveNextPos(int nextPos)
@@ -193,7 +194,7 @@ public class AvoidLightningGame : AbsDieGame
             yield return new WaitForSeconds(duration);
             ani.gameObject.SetActive(false);
             yield return new WaitForSeconds(TimeGap);
-            if (duration > gameTime - timer || count >= LightingCount)
+            if (duration > gameTime - this.timer || count >= LightingCount)
             {
                 yield break;
             }

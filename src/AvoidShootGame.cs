@@ -42,6 +42,11 @@ public class AvoidShootGame : AbsDieGame
         dartNum = (int)gameConfig.DoorNumber;
         dartSpeed = gameConfig.MoveBackSpeed ;
         dart.SetActive(true);
+        foreach (var item in dartList)
+        {
+            Destroy(item);
+        }
+        dartList.Clear();
         for (int i = 0; i < dartNum; i++)
         {
             var newDart = Instantiate(dart) as GameObject;

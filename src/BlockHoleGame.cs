@@ -29,7 +29,7 @@ public class BlockHoleGame : AbsDieGame
     public float cloundSpeed;
 
     /// <summary>
-    /// Seconds since the last check; it is reset only after a check that found enough held holes.
+    /// Seconds since the round began or the last check; a check resets it only when it found enough held holes.
     /// </summary>
     float gmtime = 0;      //计时器
 
@@ -71,6 +71,14 @@ public class BlockHoleGame : AbsDieGame
 
         cloundRateSpeed = 25;        //初始化气球下落速度
         int n = 4;
+        gmtime = 0;
+        foreach (GameObject o in holeList)
+        {
+            Destroy(o);
+        }
+        holeList.Clear();
+        posList.Clear();
+        touchPos.Clear();
 
         for (int i = 0; i < pos.transform.childCount; i++)     //将地方的pos添加到数组
         {
@@ -111,6 +119,8 @@ public class BlockHoleGame : AbsDieGame
         if (pre == null) return;
 
         pre.transform.GetComponent<Animator>().enabled = true;
+        pre.transform.Find("balloon_104").gameObject.SetActive(true);
+        pre.transform.Find("balloon_103").gameObject.SetActive(true);
 
         if (balloon.gameObject == null)				  // 在恢复气球下降后   克隆物体气球就不存在了 ，所以重新初始化气球物体
             balloon = transform.Find("Play/balloon_1_1").gameObject;
@@ -146,8 +156,9 @@ public class BlockHoleGame : AbsDieGame
             if (touchPos.Count >= holeList.Count)			//已点击的孔不少于已克隆的孔时逐个比对，否则判断错误
             {
 
-                // Pairs are compared by index, so the held holes must sit in touchPos in the same
-                // order as in holeList. A pair whose names differ ends nothing.
+                // Pairs are compared by index once touchPos is put in holeList's order, so the holes
+                // may be pressed in any order. A pair whose names differ ends nothing.
+                touchPos.Sort((a, b) => holeList.IndexOf(a).CompareTo(holeList.IndexOf(b)));
                 for (int i = 0; i < holeList.Count; i++)     //循环比对点击的洞口是否对应的克隆的洞口
                 {
 

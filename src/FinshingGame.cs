@@ -43,6 +43,16 @@ public class FinshingGame : AbsDieGame {
             Destroy(o);
         }
         otherFishList.Clear();
+        foreach (Transform p in new[] { hongyuPos, ZhangyuPos, dianmanPos })
+        {
+            foreach (Transform o in p)
+            {
+                o.gameObject.SetActive(true);
+            }
+        }
+        hongyu.SetActive(true);
+        dianman.SetActive(true);
+        zhangyu.SetActive(true);
 
         float time = 0;
 
@@ -158,10 +168,10 @@ public class FinshingGame : AbsDieGame {
             }
             int r = Random.Range(1, max);
             Debug.Log("Find " + parent.name + "  " + r);
-            if (parent.Find("pos (" + r + ")"))
+            if (parent.Find("pos (" + r + ")") && parent.Find("pos (" + r + ")").gameObject.activeSelf)
             {
                 Vector3 v = parent.Find("pos (" + r + ")").position;
-                DestroyImmediate(parent.Find("pos (" + r + ")").gameObject);
+                parent.Find("pos (" + r + ")").gameObject.SetActive(false);
                 return v;
             }
         }

@@ -34,6 +34,10 @@ public class MusicTrainGame : AbsDieGame
         position.y = UpPos.position.y;
         soundButton.position = position;
         soundButton.parent.gameObject.SetActive(true);
+        earPhone.SetActive(true);
+        earPhoneLeft.SetActive(false);
+        earPhoneRight.SetActive(false);
+        earPhoneDown.SetActive(false);
 
         //计算一共能游多久
         var length = animator.GetCurrentAnimatorStateInfo(0).length;

@@ -78,6 +78,7 @@ public class SunShineGame : AbsDieGame
         foreach (Transform o in checkPoints)
         {
             checkPointCount++; //单位检测数
+            o.gameObject.SetActive(true);
 
         }
 

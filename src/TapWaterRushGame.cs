@@ -31,6 +31,7 @@ public class TapWaterRushGame : AbsDieGame
     public Vector3 maxPoolScale = new Vector3(2,2,2);
 
     private float poolHeight = 120;
+    Vector3 poolScale;
     
 
     protected override void InitOnce()
@@ -44,6 +45,7 @@ public class TapWaterRushGame : AbsDieGame
         pixelR = cam.WorldToScreenPoint(vd).x/4 ;
         waterShut = transform.Find("Play/Shut_right/Shut_4");
         actualPool = transform.Find("Play/Shut_22");
+        poolScale = waterPool.localScale;
 
         poolHeight = (int) actualPool.GetComponent<SpriteRenderer>().bounds.size.y;
 
@@ -64,6 +66,9 @@ public class TapWaterRushGame : AbsDieGame
         circleCount = (int)gameConfig.DoorNumber;
         lastFingerPos = Vector2.zero;
         waterFlow.localScale = Vector3.one;
+        waterPool.localScale = poolScale;
+        rotation = 0;
+        handBar.localEulerAngles = Vector3.zero;
     }
 
     protected override void UpdateGame()

@@ -215,18 +215,20 @@ public class Games1bTests
         Ends(game, win);
     }
 
+    static void BlockHole(GameObject p, BlockHoleGame g)
+    {
+        TestHost.Child<Animator>(p, "Play/balloon_1_1");
+        for (int i = 0; i < 4; i++) At(p, "Play/balloon_1_1/Pos/" + i, i, 0);
+        g.hole = Host.Prefab("hole");
+        g.hole.AddComponent<Animator>();
+        TestHost.Child(g.hole, "balloon_104");
+        TestHost.Child(g.hole, "balloon_103");
+    }
+
     [Theory, InlineData(true), InlineData(false)]
     public void BlockHoleHoldsTheHoleTillTheCheck(bool win)
     {
-        var game = Round<BlockHoleGame>("BlockHole", (p, g) =>
-        {
-            TestHost.Child<Animator>(p, "Play/balloon_1_1");
-            for (int i = 0; i < 4; i++) At(p, "Play/balloon_1_1/Pos/" + i, i, 0);
-            g.hole = Host.Prefab("hole");
-            g.hole.AddComponent<Animator>();
-            TestHost.Child(g.hole, "balloon_104");
-            TestHost.Child(g.hole, "balloon_103");
-        });
+        var game = Round<BlockHoleGame>("BlockHole", BlockHole);
         if (win) Fingers.OnFingerDown(new FingerEvent { Selection = game.balloon.transform.Find("hole0").gameObject });
         TestHost.Run(3.5f);
         AudioSource effect = ((AudioSource[])UnityEngine.Object.FindObjectsOfType(typeof(AudioSource))).Single(s => s.clip.name == (win ? "win" : "die"));
@@ -234,5 +236,20 @@ public class Games1bTests
         TestHost.Frames(2);
         Assert.False(effect.isPlaying);
         Ends(game, win);
+    }
+
+    [Fact]
+    public void BlockHoleCheckTakesTheHolesPressedInAnyOrder()
+    {
+        var game = Round<BlockHoleGame>("BlockHole", (p, g) =>
+        {
+            BlockHole(p, g);
+            ConfigManager.Instance.GetGameConfig("BlockHole", 0).DoorNumber = 2;
+        });
+        Fingers.OnFingerDown(new FingerEvent { Selection = game.balloon.transform.Find("hole1").gameObject });
+        Fingers.OnFingerDown(new FingerEvent { Selection = game.balloon.transform.Find("hole0").gameObject });
+        TestHost.Run(3, 0.25f); // the check's frame: gmtime reaches time (3 s) while the base timer is not past it
+        Assert.False(Runing(game));
+        Ends(game, true);
     }
 }
