@@ -15,6 +15,7 @@ public class AvoidHoleMan : MonoBehaviour {
         if (isCoin)
         {
             collision.gameObject.SetActive(false);
+            SoundManager.Instance.PlayEffect("Gold_collection", false);
         }
         else
         {

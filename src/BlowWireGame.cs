@@ -45,6 +45,7 @@ public class BlowWireGame : AbsDieGame
         barTransform = base.transform.Find("Play/lightBar");
         GesturesManager.Instance.OnHandleFingerDown += Touch;
         TimeOverGameResult = false;
+        shakeDetectionThreshold *= shakeDetectionThreshold;
     }
 
     protected override void ResetGame()
@@ -54,9 +55,9 @@ public class BlowWireGame : AbsDieGame
         checkPointLeft = checkPointRight = (int)gameConfig.DoorNumber;
         Debug.Log("-----door number: " + checkPointLeft);
         lightStepValue = totoalAlphaValue / (checkPointLeft*2);
+        shakeLeftCount = shakeRightCount = lightAlphaValue = 0;
         lightSprite.color = new Color(255f, 255f, 255f, (int)(lightAlphaValue / 255)); 
         lowPassFilterFactor = accelerometerUpdateInterval / lowPassKernelWidthInSeconds;
-        shakeDetectionThreshold *= shakeDetectionThreshold;
         lowPassValue = Input.acceleration;
 
         barTransform.eulerAngles = Vector3.zero;
@@ -149,7 +150,7 @@ public class BlowWireGame : AbsDieGame
         }
 
 
-        if (!stopRotation && curAngle < 0.2 || (curAngle >359.8 && curAngle < 360)) {
+        if (!stopRotation && (curAngle < 0.2 || (curAngle >359.8 && curAngle < 360))) {
             if (rotateDir > -0.1 && rotateDir < 0.1) {
                 stopRotation = true;
                 stopDir = 0;

@@ -56,6 +56,7 @@ public class ChoosePoisionousWineGame : AbsDieGame
             int index = poisionIndexs[i];
             Transform t = cups[index];
             pill[i].position = t.position + 5*Vector3.up;
+            pill[i].gameObject.SetActive(true);
         }
         yield return new WaitForSeconds(switchTimeGap);
         

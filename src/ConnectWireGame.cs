@@ -93,7 +93,7 @@ public class ConnectWireGame : AbsDieGame {
             return;
         }
         FingerMotionEvent fm = (FingerMotionEvent)e;
-        if (fm.Phase == FingerMotionPhase.Started)
+        if (fm.Phase == FingerMotionPhase.Started || lineList.Count == 0)
         {
             GameObject o = new GameObject("Line_" + lineList.Count);
             o.transform.parent = transform;

@@ -13,16 +13,19 @@ public class LiftButtonGame : AbsDieGame {
     public float btnGap = 1.0f;
 
     public List<Sprite> pinkPressedList;
+    private List<Sprite> normalList;
     private Color liftBtnColor;
 
     protected override void InitOnce()
     {
         liftBtnColor = new Color(11,11,11,20);
         btnList = new List<GameObject>();
+        normalList = new List<Sprite>();
         for (int i = 0; i < 6; ++i)
         {
             btnList.Add(transform.Find("Play/NumButtons/"+(i+1)).gameObject);
             btnList[i].AddComponent<BoxCollider>();
+            normalList.Add(btnList[i].GetComponent<SpriteRenderer>().sprite);
         }
         dict = new Dictionary<int, GameObject>();
         sortList = new List<int>();
@@ -46,6 +49,7 @@ public class LiftButtonGame : AbsDieGame {
             sortList.Add(rd);
             dict.Add(rd , btnList[i]);
             btnList[i].GetComponent<SpriteRenderer>().color = Color.white;
+            btnList[i].GetComponent<SpriteRenderer>().sprite = normalList[i];
             btnList[i].GetComponent<BoxCollider>().enabled = true;
         }
         sortList.Sort();

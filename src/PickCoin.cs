@@ -18,6 +18,7 @@ public class PickCoin : AbsDieGame, CoinsCollectInterface
     public float speed = 8f;
     public float maxSpeed = 15f;
     public float speedUpTime = 10f;
+    float startSpeed;
 
     public List<Sprite> coinSprites;
 
@@ -72,6 +73,7 @@ public class PickCoin : AbsDieGame, CoinsCollectInterface
         GesturesManager.Instance.OnHandleDrag += OnDrag;
         role.gameObject.AddComponent<LevelUpRole>().Init(this);
         cam = Camera.main;
+        startSpeed = speed;
 
         Y = 9.6f;
         X = Screen.width * 1f / Screen.height / 0.5625f * 5.4f;
@@ -81,6 +83,11 @@ public class PickCoin : AbsDieGame, CoinsCollectInterface
 
     protected override void ResetGame()
     {
+        foreach (var item in coins) Destroy(item.gameObject);
+        foreach (var item in booms) Destroy(item.gameObject);
+        coins.Clear();
+        booms.Clear();
+        speed = startSpeed;
         //coins
         for (int i = 0; i < poolCount; i++)
         {

@@ -86,7 +86,7 @@ public class RunningMachineGame : AbsDieGame
         //后退
         tmpSpeed += Time.deltaTime * moveBackSpeed;
         if (tmpSpeed > moveBackSpeed) tmpSpeed = moveBackSpeed;
-        manTransform.transform.Translate(tmpSpeed * -direction);
+        manTransform.transform.Translate(tmpSpeed * 60 * -direction * Time.deltaTime);
         var pos = manTransform.position;
         //走到了起始端
         if (pos.x < leftPos.position.x) GameOver(false);

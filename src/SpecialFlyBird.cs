@@ -18,6 +18,8 @@ public class SpecialFlyBird : AbsDieGame
 	public float gap = 2.2f;
 
 	int count;
+	float startSpeed;
+	Vector3 startPosition;
 
 	private void Start()
 	{
@@ -49,6 +51,8 @@ public class SpecialFlyBird : AbsDieGame
 			Destroy(item);
 		}
 		GesturesManager.Instance.OnHandleFingerDown += Tap;
+		startSpeed = Speed;
+		startPosition = obstacleParent.localPosition;
 	}
 
 	protected override void ResetGame()
@@ -63,6 +67,8 @@ public class SpecialFlyBird : AbsDieGame
 		}
 
 		count = 0;
+		Speed = startSpeed;
+		obstacleParent.localPosition = startPosition;
 		gameTime = int.MaxValue;
 		for (int i = 0; i < poolCount; i++)
 		{

@@ -113,6 +113,7 @@ public class SpeicalAvoidManholeCover : AbsDieGame, CoinsCollectInterface
         roadGo = AddRoad(startX);
         startX = roadGo.transform.localPosition.x + roadLength;
         roadGo = AddRoad(startX);
+        holeCount = roadList.Count;
 
         runSpeed = minSpeed;
         gameTime = int.MaxValue;

@@ -66,9 +66,12 @@ public class RunningMachineTests
     [Fact]
     public void WithoutTapsTheManFallsOffTheBack()
     {
-        var game = Start();
-        TestHost.Run(5.8f);
-        Round2a.Ended(game, AbsDieGame.LOSE, "RunningMachine");
+        foreach (float dt in new[] { 1f / 60, 1f / 30 })
+        {
+            var game = Start();
+            TestHost.Run(5.8f, dt);
+            Round2a.Ended(game, AbsDieGame.LOSE, "RunningMachine");
+        }
     }
 
     [Fact]
@@ -259,6 +262,19 @@ public class ConnectWireTests
             Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(0, i * 0.9f - 8.5f, -1));
             GesturesManager.Instance.OnFingerMove(new FingerMotionEvent
                 { Phase = i == 0 ? FingerMotionPhase.Started : FingerMotionPhase.Updated, Position = p });
+            TestHost.Frames(1);
+        }
+        Round2a.Ended(game, AbsDieGame.WIN, "ConnectWire");
+    }
+
+    [Fact]
+    public void TracingWithAFingerDownSinceTheReadyAnimationWins()
+    {
+        var game = Start();
+        for (int i = 0; i < 6; i++)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(0, i * 0.9f - 8.5f, -1));
+            GesturesManager.Instance.OnFingerMove(new FingerMotionEvent { Phase = FingerMotionPhase.Updated, Position = p });
             TestHost.Frames(1);
         }
         Round2a.Ended(game, AbsDieGame.WIN, "ConnectWire");
