@@ -59,9 +59,8 @@ public class GamePool : MonoBehaviour {
 
         Debug.Log("Load game " +  gameName);
         if (newGameObject)
-            newGameObject = Instantiate(newGameObject);
-        if (newGameObject)
         {
+            newGameObject = Instantiate(newGameObject);
             res = newGameObject.GetComponent<AbsDieGame>();
             res.Init();
             pool[config.kind] = res;
