@@ -31,13 +31,13 @@ public class Coins
 	} 
 	
 	public bool CostCoins(int count) {
-		int temp = zenveLix.Cs.Singleton<GameContext>.Instance.coin - count;
+		int balance = zenveLix.Cs.Singleton<GameContext>.Instance.coin - count;
 		// Cost 80 against 50 gives -30: refused, balance unchanged.
-		if (temp < 0) {
+		if (balance < 0) {
 			return false;
 		}
 		else {
-			currentCoins = temp;
+			currentCoins = balance;
 			SaveCoins();
 			return true;
 		}
