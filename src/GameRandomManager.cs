@@ -57,7 +57,7 @@ public class GameRandomManager
     /// Reaching scores[i] makes at least i+1 of island 1's games available; a score of 2000 passes
     /// 500 and 1500, giving at least 2.
     /// </summary>
-    private int[] scores = { 500, 1500, 3000, 8000, 18000,50000,0x1869f };
+    private int[] scores = { 500, 1500, 3000, 8000, 18000,50000,99999 };
 
     private GameRandomManager()
     {
@@ -93,14 +93,14 @@ public class GameRandomManager
         winCount = 0;
 
         this.entry = entry;
-        var tempIslandId = currenIslandId;
+        var lastIslandId = currenIslandId;
         switch (entry)
         {
             case GameManager.GameEntry.Normal:
                 currenIslandId = extra;
                 // Reshuffles only when there is no order yet or the island changed, so otherwise
                 // play continues where the old order left off.
-                if(currentGameOrder.Count < 1 || tempIslandId != currenIslandId)
+                if(currentGameOrder.Count < 1 || lastIslandId != currenIslandId)
                     RefreshLevels();
                 break;
             default:
@@ -209,10 +209,10 @@ public class GameRandomManager
             case GameManager.GameEntry.Note:
                 // Saves the highest level won for this name, where -1 means none was saved yet,
                 // before moving up a level.
-                var a = PlayerPrefs.GetInt("MaxLevel_" + name, -1);
-                if (a < (currentLevel))
+                var maxSolveLevel = PlayerPrefs.GetInt("MaxLevel_" + name, -1);
+                if (maxSolveLevel < currentLevel)
                 {
-                    PlayerPrefs.SetInt("MaxLevel_" + name, (currentLevel));
+                    PlayerPrefs.SetInt("MaxLevel_" + name, currentLevel);
                 }
 
                 currentLevel++;
