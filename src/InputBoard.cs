@@ -37,10 +37,10 @@ public class InputBoard : MonoBehaviour
                 go.transform.parent = transform;
                 go.transform.localPosition = new Vector3(x, y, -1);
                 SpriteRenderer spriteNumber = go.transform.Find("Number").GetComponent<SpriteRenderer>();
-                spriteNumber.sprite = numberSprites[i * 3 + j];
+                spriteNumber.sprite = numberSprites[i * Col + j];
                 if (i != Row - 1)
                 {
-                    go.name = BtnNumFix + (i * 3 + j + 1);
+                    go.name = BtnNumFix + (i * Col + j + 1);
                 }
                 else
                 {
