@@ -105,7 +105,7 @@ public class ConfigManager
         currentLanguageDict = new Dictionary<string, string>();
         SystemLanguage e = Application.systemLanguage;
         Debug.Log("local language is " + e);
-        if (PlayerPrefs.GetInt("ManualSetLangage", (0)) == 1)
+        if (PlayerPrefs.GetInt("ManualSetLangage", 0) == 1)
         {
 
             SwitchLanguage(GameContext.Instance.currentlanguage);//语言初始化
@@ -133,17 +133,16 @@ public class ConfigManager
 
     }
 
-    internal void RemoveItem(int v)
+    internal void RemoveItem(int index)
     {
-        ItemConfig item = itemList[v];
+        ItemConfig item = itemList[index];
         item.count--;
         model.Update(item);
     }
 
     internal int GetScore(GameInfo gameInfo, GameConfig gameConfig)
     {
-        int score = gameInfo.score;
-        return score + gameConfig.level*100;
+        return gameInfo.score + gameConfig.level*100;
     }
 
     public void SwitchLanguage(string type) //传入内容国家缩写
