@@ -70,10 +70,10 @@ public class Scores
     {
         levelUpCoin++;
     }
-    public   void StoreLevelUpCoin(int i = 1)
+    public   void StoreLevelUpCoin(int multiple = 1)
     {
-        // Pending coins are multiplied, then cleared: 3 pending with i = 2 adds 6.
-        Singleton<GameContext>.Instance.coin += levelUpCoin * i;
+        // Pending coins are multiplied, then cleared: 3 pending with multiple = 2 adds 6.
+        Singleton<GameContext>.Instance.coin += levelUpCoin * multiple;
         levelUpCoin = 0;
     }
 
