@@ -191,42 +191,42 @@ public class UIManager : UIBasePanel
     public void ActiveDrawPanel(string path,bool IsScale = false,bool IsActive = false)
     {
         PushObject(UI_Type._DrawPanel);
-        Transform transform;
+        Transform award;
         if (IsScale)
         {
-            Transform transform2;
-            Transform transform3;
-            transform = FindGetChild(UI_Type._DrawPanel, "_A_Award");
-            transform2 = FindGetChild(UI_Type._DrawPanel, "_Icon");
-            transform3 = FindGetChild(UI_Type._DrawPanel, "_B_Ling");
-            transform2.gameObject.SetActive(true);
-            transform3.gameObject.SetActive(true);
-            transform2.transform.localScale = new Vector3(0.5707825f, 0.5707825f, 0.5707825f);
+            Transform icon;
+            Transform ling;
+            award = FindGetChild(UI_Type._DrawPanel, "_A_Award");
+            icon = FindGetChild(UI_Type._DrawPanel, "_Icon");
+            ling = FindGetChild(UI_Type._DrawPanel, "_B_Ling");
+            icon.gameObject.SetActive(true);
+            ling.gameObject.SetActive(true);
+            icon.transform.localScale = new Vector3(0.5707825f, 0.5707825f, 0.5707825f);
 
         }
         else
         {
-            Transform transform2;
-            Transform transform3;
-            transform = FindGetChild(UI_Type._DrawPanel, "_A_Award");
-            transform2 = FindGetChild(UI_Type._DrawPanel, "_Icon");
-            transform3 = FindGetChild(UI_Type._DrawPanel, "_B_Ling");
-            transform2.gameObject.SetActive(true);
-            transform3.gameObject.SetActive(true);
-            transform3.transform.localScale = new Vector3(1, 1, 1);
-            transform2.transform.localScale = new Vector3(1, 1, 1);
+            Transform icon;
+            Transform ling;
+            award = FindGetChild(UI_Type._DrawPanel, "_A_Award");
+            icon = FindGetChild(UI_Type._DrawPanel, "_Icon");
+            ling = FindGetChild(UI_Type._DrawPanel, "_B_Ling");
+            icon.gameObject.SetActive(true);
+            ling.gameObject.SetActive(true);
+            ling.transform.localScale = new Vector3(1, 1, 1);
+            icon.transform.localScale = new Vector3(1, 1, 1);
 
         }
 
         if (IsActive)
         {
-            Transform transform2 = FindGetChild(UI_Type._DrawPanel, "_Money");
-            Transform transform3 = FindGetChild(UI_Type._DrawPanel, "_Icon");
-            transform3.gameObject.SetActive(false);
-            transform.gameObject.SetActive(true);
-            Transform transform1 = FindGetChild(gameObject, "_DrawPanel");
-            transform1.GetComponent<Animator>().enabled = true;
-            transform2.GetComponent<Image>().sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
+            Transform money = FindGetChild(UI_Type._DrawPanel, "_Money");
+            Transform icon = FindGetChild(UI_Type._DrawPanel, "_Icon");
+            icon.gameObject.SetActive(false);
+            award.gameObject.SetActive(true);
+            Transform drawPanel = FindGetChild(gameObject, "_DrawPanel");
+            drawPanel.GetComponent<Animator>().enabled = true;
+            money.GetComponent<Image>().sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
 
 
         }
@@ -273,10 +273,10 @@ public class UIManager : UIBasePanel
         PlayPanel = Instance.FindGetChild(gameObject, "_PlayPanel");
         for (int i = 0; i < transform.childCount; i++)
             Instance.prefabsPanel.Add(transform.GetChild(i).gameObject);
-        StartCoroutine(FFFF());
+        StartCoroutine(InitialPanels());
 
     }
-    IEnumerator FFFF()
+    IEnumerator InitialPanels()
     {
         yield return new WaitForSeconds(0.2f);
 
