@@ -72,13 +72,13 @@ public class UISettingPanel : UIBasePanel
         EventTriggerListener.Get(setting_notification_btn.gameObject).onUp = releaseButton;
 
         InitialSettingUIText();
-        foreach (Transform fuckLanguage in fuckTable)
+        foreach (Transform language in fuckTable)
         {
-            fuckLanguage.GetComponent<Button>().onClick.AddListener(delegate ()
+            language.GetComponent<Button>().onClick.AddListener(delegate ()
             {
                 PlayerPrefs.SetInt("ManualSetLangage",1);
-                TextUtils.ChangeLanguage(fuckLanguage.name);
-                AnalyticsCtrl.PostEvent("setting", "click", "languange_" + fuckLanguage.name);
+                TextUtils.ChangeLanguage(language.name);
+                AnalyticsCtrl.PostEvent("setting", "click", "languange_" + language.name);
 
             });
         }

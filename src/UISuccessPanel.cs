@@ -137,10 +137,10 @@ public class UISuccessPanel : UIBasePanel
         var lst = ConfigManager.Instance.GetTaskList();
         foreach (var taskConfig in lst)
         {
-            GameObject aaa = GameObject.Instantiate(cellObj);
-            aaa.transform.parent = cellObj.transform.parent;
-            aaa.transform.localScale = Vector3.one;
-            AchievementCell cell = aaa.AddComponent<AchievementCell>();
+            GameObject cellClone = GameObject.Instantiate(cellObj);
+            cellClone.transform.parent = cellObj.transform.parent;
+            cellClone.transform.localScale = Vector3.one;
+            AchievementCell cell = cellClone.AddComponent<AchievementCell>();
             cell.Init(taskConfig);
             cellList.Add(cell);
         }

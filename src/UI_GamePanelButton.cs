@@ -33,7 +33,7 @@ public class UI_GamePanelButton : UIBasePanel
     private GameObject GameHead3;
     private Text main_play_btn;
 
-    private int f = 3;
+    private int minCoinStep = 3;
     private Animator _Clound;
 
 	void Awake()
@@ -278,16 +278,16 @@ public class UI_GamePanelButton : UIBasePanel
 		//刷新金币
 		if (coroutine != null)
 			StopCoroutine(coroutine);
-		coroutine = StartCoroutine(Fuck());
+		coroutine = StartCoroutine(RollCoin());
 	}
 
-	private IEnumerator Fuck() {
+	private IEnumerator RollCoin() {
 		yield return null;
 
 		int add = GameContext.Instance.coin - lastCoin;
 		int all = GameContext.Instance.coin;
 		_T_Gold_Money.text = lastCoin + "";
-		int gap = add / 60 > f ? add / 60 :f;
+		int gap = add / 60 > minCoinStep ? add / 60 :minCoinStep;
 		while (add != 0) {
 			if (add > 0) {
 				add -= gap;
