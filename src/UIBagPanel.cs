@@ -80,9 +80,9 @@ public class UIBagPanel : UIBasePanel
     //初始化数据
     void InitialLimitedData()
     {
-        int currentTime = (int)GameContext.Instance.hotsalelasttime;
-        float time = Energy.Instance.GetCurrentTime();
-        float elapsedTime = time - currentTime;
+        int startTime = (int)GameContext.Instance.hotsalelasttime;
+        float curTime = Energy.Instance.GetCurrentTime();
+        float elapsedTime = curTime - startTime;
         if (elapsedTime>= 0&& elapsedTime < 24 * 3600)
         {
             leftTime = (int)((Energy.Instance.TotalLimitedTime() - elapsedTime));
