@@ -83,7 +83,7 @@ public class UIBagPanel : UIBasePanel
         int startTime = (int)GameContext.Instance.hotsalelasttime;
         float curTime = Energy.Instance.GetCurrentTime();
         float elapsedTime = curTime - startTime;
-        if (elapsedTime>= 0&& elapsedTime < 24 * 3600)
+        if (elapsedTime>= 0&& elapsedTime < GameContext.maxhotsaletime)
         {
             leftTime = (int)((Energy.Instance.TotalLimitedTime() - elapsedTime));
         }

@@ -50,7 +50,7 @@ public class UIShoppingPanelButton : UIBasePanel
 
 		InitUI ();
 
-		UpdateBagUI (1);
+		UpdateBagUI (type_coins);
 
         Purchaser.Instance.onPurchaseSucces += OnPurchaseSuccess;
 	}
@@ -101,13 +101,13 @@ public class UIShoppingPanelButton : UIBasePanel
 		}
 		buttonObject.transform.Find ("_J_Button_Tab").gameObject.SetActive (true);
 
-		UpdateBagUI (2);
+		UpdateBagUI (type_tools);
 	}
 
 	public void UpdateBagUI (int type){
 		List<ShopConfig> shopList = ConfigManager.Instance.GetShopList ();
 
-		if (type == 1) {
+		if (type == type_coins) {
 			ShopTab = true;
 			for (int i = 0; i < _Grid.childCount; i++) {
 				Transform transforms = _Grid.GetChild (i);
@@ -123,7 +123,7 @@ public class UIShoppingPanelButton : UIBasePanel
 				transforms.transform.Find ("_Shopping").GetComponent<Image> ().sprite = UnityEngine.Resources.Load<Sprite> ("_UI_Picture/_Shopping/" + shopConfigList [i].dollars);
 				transforms.transform.Find ("Price").gameObject.SetActive (false);
 			}
-		} else if (type == 2) {
+		} else if (type == type_tools) {
 			ShopTab = false;
 			for (int i = 0; i < _Grid.childCount; i++) {
 				Transform transforms = _Grid.GetChild (i);
@@ -169,7 +169,7 @@ public class UIShoppingPanelButton : UIBasePanel
 					GameObject Tab1 = UIManager.Instance.FindGetChild (_Tab.gameObject, "_J_Button_Tab1").gameObject;
 					Tab1.transform.Find ("_J_Button_Tab").gameObject.SetActive (true);
 
-					UpdateBagUI (1);
+					UpdateBagUI (type_coins);
 				} else {
 					ConfigManager.Instance.BuyItem (config);
 					GameContext.Instance.coin -= config.price;

@@ -60,7 +60,7 @@ public class UI_PlayPanelButton : UIBasePanel
 			isHiddenLimit = true;
 		}
 
-		if(gap > 86400) {
+		if(gap > GameContext.maxhotsaletime) {
 			isHiddenLimit = true;
 		}
 	}
