@@ -51,8 +51,7 @@ public class SpecialGamePanel : UIBasePanel
     void UpdateFinger()
     {
         // The key reads 0 when it is absent, so a first visit shows the hint.
-        bool isntshow = PlayerPrefs.GetInt("SpecialGameFinger", 0) == 0;
-        finger.enabled = isntshow;
+        finger.enabled = PlayerPrefs.GetInt("SpecialGameFinger", 0) == 0;
     }
 
     void PressBtn(int i)

@@ -53,7 +53,7 @@ public class UILoadingPanel : UIBasePanel
             _ProgressA.GetComponent<Image>().fillAmount = Mathf.Min(timer / T, ao.progress);
             yield return null;
         }
-        (_ProgressA.GetComponent<Image>()).fillAmount = 1;
+        _ProgressA.GetComponent<Image>().fillAmount = 1;
         while (!AreYouOK)
             yield return null;
         zenveLix.Unity.SingletonScript<SoundManager>.Instance.PlayMusic("m_main2");

@@ -143,8 +143,7 @@ public class UIManager : UIBasePanel
         if (uiStack.Count > 0)
         {
             GameObject previous = GetSingleUI(uiStack.Peek());
-            UI_Type uI_T = uiStack.Peek();
-            previous.GetComponent<UIBasePanel>().OnPause(uI_T);
+            previous.GetComponent<UIBasePanel>().OnPause(uiStack.Peek());
         }
         uiStack.Push(uI_Type);
         GameObject current = GetSingleUI(uI_Type);
