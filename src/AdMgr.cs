@@ -174,17 +174,17 @@ public class AdMgr : MonoBehaviour
     IEnumerator LoadProcess(string url)
     {
         Debug.Log("请求服务器信息:" + url);
-        WWW newUrl = new WWW(url);
+        WWW www = new WWW(url);
         // Waits for the download to finish before the text is read.
-        yield return newUrl;
+        yield return www;
 
-        string configStr = newUrl.text;
+        string configStr = www.text;
         Debug.Log("AD Config content:" + configStr);
         try
         {
-            var mJn = JSON.Parse(configStr);
+            var configJson = JSON.Parse(configStr);
             //主配置
-            JSONNode mainConfig = mJn[App_Config_KEY];
+            JSONNode mainConfig = configJson[App_Config_KEY];
 
             NewUserNoAdTime = mainConfig[NewUserNoAdTimeKey].AsInt;
             NewUserNoAdDayTime = mainConfig[NewUserNoAdDayTimeKey].AsInt;
@@ -212,7 +212,7 @@ public class AdMgr : MonoBehaviour
             RequestAdsAgain = mainConfig[RequestAdsAgain_Key].AsInt;
 
             //地区代码
-            JSONNode jsonCountryCode = mJn[HwCountryCode_Key];
+            JSONNode jsonCountryCode = configJson[HwCountryCode_Key];
             // The country node is saved only when present; its ToString keeps the JSON quotes,
             // which the Replace strips.
             if (string.Empty != jsonCountryCode)
@@ -276,11 +276,11 @@ public class AdMgr : MonoBehaviour
         }
 
         // The rewarded-video unit ID is the one passed to SDK initialization.
-        var melon = this._rewardedVideoAdUnits[0];
+        var anyAdUnitId = this._rewardedVideoAdUnits[0];
 
         if (isShowLog)
             showTextMessage("初始化广告sdk");
-        MoPubAndroid.InitializeSdk(melon);
+        MoPubAndroid.InitializeSdk(anyAdUnitId);
 
         MoPubAndroid.LoadBannerPluginsForAdUnits(this._bannerAdUnits);
         MoPubAndroid.LoadInterstitialPluginsForAdUnits(this._interstitialAdUnits);
@@ -367,16 +367,16 @@ public class AdMgr : MonoBehaviour
         // The callback is stored so that IsInterStitialAdLoaded can report false through it when
         // no-ads was bought.
         adPlayClosedCallBack = interAction;
-        bool isNoShowAd = false;
+        bool isShowAd = false;
 
         if (IsInterStitialAdLoaded)
         {
             // When an ad is ready, showing it and the callback are handed to
             // InterChangeToVideoCtrl; otherwise the callback gets false right away.
             InterChangeToVideoCtrl.Instance.ShowInter(interAction);
-            isNoShowAd = true;
+            isShowAd = true;
         }
-        if (!isNoShowAd)
+        if (!isShowAd)
         {
             if (adPlayClosedCallBack != null)
             {
