@@ -572,8 +572,7 @@ public class AdMgr : MonoBehaviour
 
     public float GetSeconds(System.DateTime startTime, System.DateTime endTime)
     {
-        long ticks = endTime.Ticks - startTime.Ticks;
-        TimeSpan ts = new TimeSpan(ticks);
+        TimeSpan ts = new TimeSpan(endTime.Ticks - startTime.Ticks);
         // Sums the span's parts and drops the fraction: 1 day, 2 h, 3 min and 4.5 s give 4 + 180 +
         // 7200 + 86400 = 93784.
         return (float)ts.Seconds + ts.Minutes * 60 + ts.Hours * 3600 + ts.Days * 3600 * 24;

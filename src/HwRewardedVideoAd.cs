@@ -100,7 +100,7 @@ public class HwRewardedVideoAd : MonoBehaviour
         Debug.Log("Hw load rewarded video for ad unit:" + adUnitid);
 
         isLoaded = false;
-        MoPubAndroid.RequestRewardedVideo(_rewardedVideoAdUnits[0], null, null, null, (double)99999, (double)99999, null);
+        MoPubAndroid.RequestRewardedVideo(_rewardedVideoAdUnits[0], null, null, null, 99999, 99999, null);
 
         Debug.Log("QLM CheckAdIsOK AdMgr.RequestAdsAgain"+ AdMgr.RequestAdsAgain);
     
