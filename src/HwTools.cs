@@ -50,11 +50,11 @@ public class HwTools  {
     /// calling it twice registers the handler twice.
     /// </summary>
     public void AddEventTrigger(Transform insObject, EventTriggerType eventType, UnityAction<BaseEventData> myFunction) {
-        var tDragEvent = insObject.GetComponent<EventTrigger>();
+        var eventTrigger = insObject.GetComponent<EventTrigger>();
         EventTrigger.Entry entry1 = new EventTrigger.Entry();
         entry1.eventID = eventType;
         entry1.callback.AddListener(myFunction);
-        tDragEvent.triggers.Add(entry1);
+        eventTrigger.triggers.Add(entry1);
     }
 
     /// <summary>
@@ -104,12 +104,12 @@ public class HwTools  {
     public Transform GetLastChildInScenes(Transform parentTf) {
         // Stays null when no child is active, and later active children overwrite earlier ones, so
         // the last in sibling order is returned.
-        Transform tempTransform = null;
+        Transform lastActiveChild = null;
         for (int i = 0; i < parentTf.childCount; i++) {
             if (parentTf.GetChild(i).gameObject.activeInHierarchy) {
-                tempTransform = parentTf.GetChild(i);
+                lastActiveChild = parentTf.GetChild(i);
             }
         }
-        return tempTransform;
+        return lastActiveChild;
     }
 }
