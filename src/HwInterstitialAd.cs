@@ -197,12 +197,12 @@ public class HwInterstitialAd : MonoBehaviour
         }
     }
 
-    void OnMoPubFailedEvent(string adUnitid, string errorMsg)
+    void OnMoPubFailedEvent(string adUnit, string errorMsg)
     {
         AnalyticsCtrl.PostEvent("Hw_AD", "Interstitial", "Load_failed");
-        // Here adUnitid is this handler's first parameter, so the branch runs when the error text
-        // contains the unit id the SDK passed in.
-        if (errorMsg.Contains(adUnitid))
+        // The branch runs when the error text contains the unit id the SDK passed in, not this
+        // component's adUnitid.
+        if (errorMsg.Contains(adUnit))
         {
             Debug.Log(TAG + "ad failed to load" + errorMsg);
             if (HwAdsCtrl.AutoLoadAd)
