@@ -94,14 +94,14 @@ public abstract class AbsDieGame : MonoBehaviour {
             GameUI.Instance.HideAll();
             GesturesManager.Instance.ClearAll();
         }
-        int a = win ? WIN : LOSE;
+        int overAnimation = win ? WIN : LOSE;
         if (otherOverAnimation != -1)
         {
-            a = otherOverAnimation;
+            overAnimation = otherOverAnimation;
         }
         if (playAnimation)
         {
-            this.animator.SetInteger("GameStatus", a);
+            this.animator.SetInteger("GameStatus", overAnimation);
             SoundManager.Instance.PlayEffect(win ? "win" : "die", false);
         }
 
@@ -174,7 +174,6 @@ public abstract class AbsDieGame : MonoBehaviour {
   
     protected void ShowTutorial(TutorialType type, Vector3 v)
     {
-        string keyName = gameInfo.name;
         bool win = PlayerPrefs.GetInt("WinOnce_"+gameInfo.name, 0)== 1;
         if (win)
         {
