@@ -79,7 +79,7 @@ public class AvoidManholeCoverGame : AbsDieGame
     }
     private GameObject AddRoad(float startx)
     {
-        GameObject newRoad = GameObject.Instantiate(road) as GameObject;
+        GameObject newRoad = GameObject.Instantiate(road);
         roadList.Add(newRoad);
         newRoad.transform.parent = road.transform.parent;
         newRoad.transform.localPosition = new Vector3(startx, 0, 0);

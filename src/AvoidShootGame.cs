@@ -49,7 +49,7 @@ public class AvoidShootGame : AbsDieGame
         dartList.Clear();
         for (int i = 0; i < dartNum; i++)
         {
-            var newDart = Instantiate(dart) as GameObject;
+            var newDart = Instantiate(dart);
             newDart.transform.parent = dart.transform.parent;
             newDart.SetActive(false);
             newDart.GetComponent<Dart>().Init(this);

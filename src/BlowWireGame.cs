@@ -56,7 +56,7 @@ public class BlowWireGame : AbsDieGame
         Debug.Log("-----door number: " + checkPointLeft);
         lightStepValue = totoalAlphaValue / (checkPointLeft*2);
         shakeLeftCount = shakeRightCount = lightAlphaValue = 0;
-        lightSprite.color = new Color(255f, 255f, 255f, (int)(lightAlphaValue / 255)); 
+        lightSprite.color = new Color(255f, 255f, 255f, lightAlphaValue / 255); 
         lowPassFilterFactor = accelerometerUpdateInterval / lowPassKernelWidthInSeconds;
         lowPassValue = Input.acceleration;
 
