@@ -75,7 +75,7 @@ public class FinshingGame : AbsDieGame {
 
         }
 
-        gameTime = time + (float)hongyudengdaishijian;
+        gameTime = time + hongyudengdaishijian;
         bool isZhangyu = true;
 
         for (int i = 0; i < otherFishCount; i++)
@@ -84,7 +84,7 @@ public class FinshingGame : AbsDieGame {
 
             if (isZhangyu)
             {
-                go.AddComponent<MovingFish>().Init(Vector2.up * zhangyuSpeed, isZhangyu ? gameTime - (float)zhangyudengdaishijian : ((float)Random.Range(0, gameTime - ((float)zhangyudengdaishijian) * 1.5f)), zhangyuCurve);
+                go.AddComponent<MovingFish>().Init(Vector2.up * zhangyuSpeed, isZhangyu ? gameTime - zhangyudengdaishijian : Random.Range(0, gameTime - zhangyudengdaishijian * 1.5f), zhangyuCurve);
                 go.transform.parent = zhangyu.transform.parent;
                 otherFishList.Add(go);
                 Vector3 v2 = findPos(ZhangyuPos, 5);
@@ -139,20 +139,20 @@ public class FinshingGame : AbsDieGame {
         if (g.Selection.name.Contains("dianman") || g.Selection.name.Contains("zhangyu"))
         {
             GameOver(false, true);
-            StartCoroutine(DelayLose(false, g.Selection.transform.position.y, g.Selection.name.Contains("zhangyu") ? 1 : 3));
+            StartCoroutine(DelayLose(false, g.Selection.transform.position.y, g.Selection.name.Contains("zhangyu") ? LOSE : LOSE_2));
         }
     }
 
-    IEnumerator DelayLose(bool b, float y, int i)
+    IEnumerator DelayLose(bool win, float y, int otherOverAnimation)
     {
         yield return new WaitForSeconds((5 - y) / Diaoqilaidesudu);
-        if (b)
+        if (win)
         {
             GameOver(true);
         }
         else
         {
-            GameOver(false, true, true, i);
+            GameOver(false, true, true, otherOverAnimation);
         }
     }
 
