@@ -94,14 +94,14 @@ public class BlockHoleGame : AbsDieGame
             // n counts the spots still free, so no two holes share one. With 2 holes, the first
             // picks from 0 to 3 and the second from the 3 left. All picks fall among the first
             // four Pos children.
-            int a = Random.Range(0, n);  //随机在四个洞中挑取放入
+            int spot = Random.Range(0, n);  //随机在四个洞中挑取放入
 
             go = Instantiate(hole);
             go.transform.SetParent(balloon.transform);
             go.AddComponent<BoxCollider>();
             
-            go.transform.position = posList[a].gameObject.transform.position;	  // 将克隆的孔洞放入指定的位置	
-            posList.Remove(posList[a]);            //放入成功后 余下的格子少一个
+            go.transform.position = posList[spot].gameObject.transform.position;	  // 将克隆的孔洞放入指定的位置	
+            posList.Remove(posList[spot]);            //放入成功后 余下的格子少一个
             n--;
 
             // Unique names let Touch and the timed check match a pressed object to its hole.
@@ -147,8 +147,7 @@ public class BlockHoleGame : AbsDieGame
         if (status != GameStatus.Runing) return;
         TimeOverGameResult = touchPos.Count >= holeList.Count;
 
-        float gt = Time.deltaTime;
-        gmtime += gt;
+        gmtime += Time.deltaTime;
 
         if (gmtime >= runSpeed)			//到达指定的时间 这个时间是根据气球下落时间得到的
         {
@@ -164,9 +163,9 @@ public class BlockHoleGame : AbsDieGame
 
                     if (touchPos[i].name == holeList[i].name)	   //点击的物体是否对应克隆的物体
                     {
-                        float ss = Vector3.Distance(touchPos[i].transform.position, holeList[i].transform.position);	//计算两个洞口物体的距离
+                        float distance = Vector3.Distance(touchPos[i].transform.position, holeList[i].transform.position);	//计算两个洞口物体的距离
 
-                        if (ss <= 2.0f)			//如果两个物体之间的距离小于2.0就算成功
+                        if (distance <= 2.0f)			//如果两个物体之间的距离小于2.0就算成功
                         {
                             GameOver(true);
                         }

@@ -146,25 +146,25 @@ public class CodeLockGame : AbsDieGame
             }
 
             inputBoard.SetInputNum(num);
-            int tmp = 0;
+            int inputNum = 0;
             int count = 0;
             for (int i = 0; i < num.Length; i++)
             {
                 if (num[i] != -1)
                 {
-                    tmp = tmp * 10 + num[i];
+                    inputNum = inputNum * 10 + num[i];
                     count++;
                 }
             }
             if (count == COUNT)
             {
-                if (tmp != targetNum)
+                if (inputNum != targetNum)
                 {
                     StartCoroutine(DelayLose());
                     return;
                 }
             }
-            if (tmp == targetNum)
+            if (inputNum == targetNum)
             {
                 GameOver(true);
             }

@@ -28,14 +28,13 @@ public class DropLightGame : AbsDieGame
             return;
         }
 
-        float d = 0;
-        d = Input.acceleration.x;
-        if (d < -0.3f)
+        float tilt = Input.acceleration.x;
+        if (tilt < -0.3f)
         {
             HideTutorial();
         }
-        ladderRigid.AddForce(d * power * Vector3.right);
-        if (d < -0.3f)
+        ladderRigid.AddForce(tilt * power * Vector3.right);
+        if (tilt < -0.3f)
         {
             rightWall.SetActive(false);
         }

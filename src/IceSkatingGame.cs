@@ -48,9 +48,9 @@ public class IceSkatingGame : AbsDieGame {
         processmovingSpeed = gameConfig.TouchRunSpeed;
         processWidth = gameConfig.MoveBackSpeed;
         gotStarNum = 0;
-        Vector3 barTran = barfront.transform.localScale;
-        barTran.x = processWidth;
-        barfront.transform.localScale = barTran;
+        Vector3 barScale = barfront.transform.localScale;
+        barScale.x = processWidth;
+        barfront.transform.localScale = barScale;
         barLen = bar.GetComponent<SpriteRenderer>().bounds.size.x;
         StartCoroutine(LoopBar());
         for (int i = 0;i < starList.Count ; ++i )
@@ -67,14 +67,13 @@ public class IceSkatingGame : AbsDieGame {
         if (status != GameStatus.Runing || timer < 0.3f)
             return;
         
-        float tPValue = sign.transform.position.x;
-        float terjToedPos = Mathf.Abs(tPValue - bar.transform.position.x);
-        terjToedPos /= (barLen * 0.5f);
+        float signOffset = Mathf.Abs(sign.transform.position.x - bar.transform.position.x);
+        signOffset /= (barLen * 0.5f);
         if (lastTapDirection == nowTapDirection)
             return;
         lastTapDirection = nowTapDirection;
 
-        if (terjToedPos < processWidth)
+        if (signOffset < processWidth)
         {
             gotStarNum++;
             //动画
