@@ -91,6 +91,6 @@ public class RunningMachineGame : AbsDieGame
         //走到了起始端
         if (pos.x < leftPos.position.x) GameOver(false);
         //走到了末端
-        if (pos.x > rightPos.position.x) GameOver(false,true,true,3);
+        if (pos.x > rightPos.position.x) GameOver(false,true,true,LOSE_2);
     }
 }

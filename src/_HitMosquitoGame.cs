@@ -110,7 +110,7 @@ public class _HitMosquitoGame : AbsDieGame
             if (tg.Selection.tag == "Bee")
             {
                 SoundManager.Instance.StopMusic("sleep_wengweng");
-                GameOver(false, true, true, 3);
+                GameOver(false, true, true, LOSE_2);
             }
         }
         catch (System.Exception)
