@@ -38,7 +38,7 @@ public class PickCoin : AbsDieGame, CoinsCollectInterface
     int coinRow;
     int boomRow;
 
-    int temp;
+    int coinsInRow;
 
     private void Start()
     {
@@ -115,7 +115,7 @@ public class PickCoin : AbsDieGame, CoinsCollectInterface
 
         gameTime = float.MaxValue;
 
-        temp = 0;
+        coinsInRow = 0;
     }
 
     protected override void UpdateGame()
@@ -135,11 +135,11 @@ public class PickCoin : AbsDieGame, CoinsCollectInterface
         {
             if(!item.gameObject.activeSelf || item.position.y < -10f)
             {
-                item.localPosition = new Vector3(temp % 2 == 0 ? Random.Range(-X, 0) : Random.Range(0, X), (coinRow+1) * RowHight + Random.Range(-1f, 1f), 0);
-                temp++;
-                if(temp>1)
+                item.localPosition = new Vector3(coinsInRow % 2 == 0 ? Random.Range(-X, 0) : Random.Range(0, X), (coinRow+1) * RowHight + Random.Range(-1f, 1f), 0);
+                coinsInRow++;
+                if(coinsInRow>1)
                 {
-                    temp = 0;
+                    coinsInRow = 0;
                     coinRow++;
                 }
                 item.gameObject.SetActive(true);
@@ -152,7 +152,7 @@ public class PickCoin : AbsDieGame, CoinsCollectInterface
             if (!item.gameObject.activeSelf || item.position.y < -10f)
             {
                 boomRow++;
-                item.localPosition = new Vector3(temp % 2 == 0 ? Random.Range(-X, 0) : Random.Range(0, X), (boomRow+1) * 5 * RowHight + Random.Range(-1f, 1f), 0);
+                item.localPosition = new Vector3(coinsInRow % 2 == 0 ? Random.Range(-X, 0) : Random.Range(0, X), (boomRow+1) * 5 * RowHight + Random.Range(-1f, 1f), 0);
                 item.gameObject.SetActive(true);
             }
 

@@ -19,7 +19,7 @@ public class RunningMachineGame : AbsDieGame
     //点击后会跑的时间
     private float tapRunFasterTime;
 
-    private float tmpSpeed;
+    private float backSpeed;
 
 
     protected override void InitOnce()
@@ -43,7 +43,7 @@ public class RunningMachineGame : AbsDieGame
     protected override void ResetGame()
     {
         manAnimator.Rebind();
-        tmpSpeed = 0;
+        backSpeed = 0;
         moveBackSpeed = gameConfig.MoveBackSpeed;
         manTransform.localPosition = (rightPos.localPosition + leftPos.localPosition) * initPositionPercent;
         ShowTutorial(TutorialType.Tap, Vector3.down);
@@ -84,9 +84,9 @@ public class RunningMachineGame : AbsDieGame
         }
 
         //后退
-        tmpSpeed += Time.deltaTime * moveBackSpeed;
-        if (tmpSpeed > moveBackSpeed) tmpSpeed = moveBackSpeed;
-        manTransform.transform.Translate(tmpSpeed * 60 * -direction * Time.deltaTime);
+        backSpeed += Time.deltaTime * moveBackSpeed;
+        if (backSpeed > moveBackSpeed) backSpeed = moveBackSpeed;
+        manTransform.transform.Translate(backSpeed * 60 * -direction * Time.deltaTime);
         var pos = manTransform.position;
         //走到了起始端
         if (pos.x < leftPos.position.x) GameOver(false);

@@ -49,7 +49,7 @@ public class SunShineGame : AbsDieGame
     private Vector2 lastMousePos = Vector2.zero;
 
     private int checkPointCount;
-    private int tmpCount;//剩余未擦掉数量
+    private int remainingCount;//剩余未擦掉数量
     private bool hasStart;
     protected override void InitOnce()
     {
@@ -82,7 +82,7 @@ public class SunShineGame : AbsDieGame
 
         }
 
-        tmpCount = checkPointCount; //剩余检测数
+        remainingCount = checkPointCount; //剩余检测数
 
         status = GameStatus.Inited;
         hasStart = false;
@@ -212,10 +212,10 @@ public class SunShineGame : AbsDieGame
                 if (dis < LineWidth*0.6f)
                 {
                     checkPos.gameObject.SetActive(false);
-                    tmpCount--;
+                    remainingCount--;
                 }
             }
-            if ((1 - tmpCount * 1.0f / checkPointCount) >= winErasePercent)
+            if ((1 - remainingCount * 1.0f / checkPointCount) >= winErasePercent)
             {
                 GameOver(true);
             }

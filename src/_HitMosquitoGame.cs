@@ -30,7 +30,7 @@ public class _HitMosquitoGame : AbsDieGame
     /// Mosquitoes left after the latest tap; FalseDieHit reads it 0.2 seconds later to decide the
     /// win.
     /// </summary>
-    int a;
+    int mosquitoesLeft;
     [Range(0f, 1f)]
     public float speed;             //预设速度
 
@@ -103,7 +103,7 @@ public class _HitMosquitoGame : AbsDieGame
             DestroyImmediate(tg.Selection.gameObject);
         }
         conPrefab.Remove(tg.Selection.gameObject);
-        a = conPrefab.Count;
+        mosquitoesLeft = conPrefab.Count;
 
         try
         {
@@ -123,7 +123,7 @@ public class _HitMosquitoGame : AbsDieGame
     {
         yield return new WaitForSeconds(0.2f);
         DieHitMosquito.SetActive(false);
-        if (a <= 0)
+        if (mosquitoesLeft <= 0)
         {
             SoundManager.Instance.StopMusic("sleep_wengweng");
             GameOver(true);

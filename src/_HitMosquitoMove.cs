@@ -13,24 +13,24 @@ public class _HitMosquitoMove : MonoBehaviour
 
     float distanceToTarget;
     bool move = true;
-    int s;
+    int targetIndex;
     // Use this for initialization
     void Start()
     {     //找到目标
         _Hit = GameObject.Find("_HitMosquito(Clone)").GetComponent<_HitMosquitoGame>();
-        s = Random.Range(0, 5);
+        targetIndex = Random.Range(0, 5);
     }
     // Update is called once per frame
     void Update()
     {
         if (Time.timeScale < 0.01f) return;
-        distanceToTarget = Vector3.Distance(transform.position, _Hit.prePosion[s].transform.position);
+        distanceToTarget = Vector3.Distance(transform.position, _Hit.prePosion[targetIndex].transform.position);
 
-        transform.position = Vector3.MoveTowards(transform.position, _Hit.prePosion[s].transform.position, _Hit.speed);
+        transform.position = Vector3.MoveTowards(transform.position, _Hit.prePosion[targetIndex].transform.position, _Hit.speed);
 
         if (distanceToTarget <= 0.2)
         {
-            s = Random.Range(0, 5);
+            targetIndex = Random.Range(0, 5);
 
         }
 
