@@ -39,20 +39,20 @@ public class PaoLine : MonoBehaviour
         Vector3 pos = oriPos;
         Vector3 lastPos = pos;
         m_List.Add(pos);
-        float t = 0, g = 0;
+        float t = 0, drawnLength = 0;
         int pointIndex = 0;
-        Vector3 tmp = oriPos;
+        Vector3 lastPointPos = oriPos;
         var p = (points[pointIndex++]).transform;
         p.position = pos;
-        while (g < maxLength)
+        while (drawnLength < maxLength)
         {
             t++;
             pos = lastPos + target + Vector3.up * t * (-gravity) * InitGravity;
-            g += Vector3.Distance(lastPos, pos);
+            drawnLength += Vector3.Distance(lastPos, pos);
             m_List.Add(pos);
-            if ((tmp - pos).magnitude > 0.3f)
+            if ((lastPointPos - pos).magnitude > 0.3f)
             {
-                tmp = pos;
+                lastPointPos = pos;
                 if(pointIndex < points.Count)
                     (points[pointIndex++]).transform.position = pos;
                 

@@ -22,7 +22,7 @@ public class BananaTong : MonoBehaviour
 
     IEnumerator Open()
     {
-        bool f = true;
+        bool closing = true;
         while (initPos.x - gai.transform.position.x < moveDis)
         {
             var v = gai.transform.position;
@@ -40,13 +40,13 @@ public class BananaTong : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         Debug.Log(gai.transform.position.x - initPos.x);
-        while (initPos.x - gai.transform.position.x > 0.1f && f)
+        while (initPos.x - gai.transform.position.x > 0.1f && closing)
         {
             var v = gai.transform.position;
             v.x += speed * Time.deltaTime;
             if (initPos.x - v.x < 0.1f)
             {
-                f = false;
+                closing = false;
                 v.x = initPos.x;
             }
 

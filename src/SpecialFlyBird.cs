@@ -73,12 +73,12 @@ public class SpecialFlyBird : AbsDieGame
 		for (int i = 0; i < poolCount; i++)
 		{
 			var type = Random.Range(0, 3);
-			var b = SpawnObstacle(count++, type);
+			var spawned = SpawnObstacle(count++, type);
 			if (type == 0)
 			{
-				b = SpawnObstacle(count++, type);
+				spawned = SpawnObstacle(count++, type);
 			}
-			if (!b)
+			if (!spawned)
 			{
 				break;
 			}

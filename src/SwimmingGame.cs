@@ -64,8 +64,8 @@ public class SwimmingGame : AbsDieGame
         {
             angle = 360 - angle;
         }
-        var oldA = man.localEulerAngles;
-        oldA.z = angle;
+        var newA = man.localEulerAngles;
+        newA.z = angle;
         //移动后如果正好碰到水面，让人的坐标变为水面坐标 && 超过地图坐标,让他改回原来的值
         man.Translate(v * speed * Time.deltaTime, Space.World);
         var newP = man.position;
@@ -91,7 +91,7 @@ public class SwimmingGame : AbsDieGame
 
         if (status != GameStatus.Over)
         {
-            man.localEulerAngles = oldA;
+            man.localEulerAngles = newA;
         }
        
     } 

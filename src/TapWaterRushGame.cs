@@ -115,8 +115,8 @@ public class TapWaterRushGame : AbsDieGame
                 }
 
                 var angle = Vector3.Angle(v1, v2);
-                var ret = Vector3.Cross(v1, v2).z > 0 ? 1 : -1;
-                angle = angle * ret;
+                var sign = Vector3.Cross(v1, v2).z > 0 ? 1 : -1;
+                angle = angle * sign;
                 Debug.Log(v1+"  "+v2+"    "+angle);
 
                 //旋转角度
@@ -133,13 +133,13 @@ public class TapWaterRushGame : AbsDieGame
                     handBar.localEulerAngles = Vector3.zero;
                     return; //不会0度以上
                 }
-                var b = Mathf.Abs(rotation / (circleCount * 360));
+                var shutRatio = Mathf.Abs(rotation / (circleCount * 360));
                 
-                waterFlow.localScale = new Vector3(1-b, 1, 1);
-                Debug.Log(b);
-                if (b >= 1)
+                waterFlow.localScale = new Vector3(1-shutRatio, 1, 1);
+                Debug.Log(shutRatio);
+                if (shutRatio >= 1)
                 {
-                    b = 1;
+                    shutRatio = 1;
                     GameOver(true);
                 }
                 handBar.Rotate(new Vector3(0, 0, angle));

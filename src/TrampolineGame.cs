@@ -57,8 +57,8 @@ public class TrampolineGame : AbsDieGame
 	{
 		if (target.gameObject.name.Equals("Bed"))
 		{
-			var vV = player.transform.position.x > 0 ? -hJumpPower : hJumpPower;
-			player.GetComponent<Rigidbody2D>().AddForce(new Vector2(vV, vJumpPower));
+			var hPower = player.transform.position.x > 0 ? -hJumpPower : hJumpPower;
+			player.GetComponent<Rigidbody2D>().AddForce(new Vector2(hPower, vJumpPower));
 			GetComponent<Animator>().SetTrigger("TriggerBed");
 		}
 		else
