@@ -45,7 +45,7 @@ public class TrampolineGame : AbsDieGame
 
 		p = 0;
 		var screenPoint = Input.mousePosition;
-		p = (float) screenPoint.x / Screen.width;
+		p = screenPoint.x / Screen.width;
 		p = p - 0.5f;
 
 		var v = bed.transform.position;
